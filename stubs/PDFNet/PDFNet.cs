@@ -1,0 +1,1 @@
+namespace pdftron { public static class PDFNet { public static void Initialize() { } } }
