@@ -1246,7 +1246,7 @@ namespace PDFEditor
             _StatusBar.Visible = true;
             _StatusBar.MinHeight = 24;
 
-            PnlFind.BackgroundImage = new Bitmap(Application.StartupPath + @"\Graphics\BGStatusBar.bmp");
+            PnlFind.BackgroundImage = new Bitmap(Application.StartupPath + "/Graphics/BGStatusBar.bmp");
 
 
             // Pane 101 hosts PnlFind by window handle, and SBPS_STRETCH lets it take the free

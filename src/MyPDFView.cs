@@ -417,9 +417,9 @@ namespace PDFEditor
 							this.ConvPagePtToScreenPt(ref x, ref y, pageNumber);							
 							Bitmap bmp = null;
 							if ( annot == SelectedStickyNote )
-								bmp = new Bitmap(Application.StartupPath + @"\Graphics\StickyNoteSelected.png");
+								bmp = new Bitmap(Application.StartupPath + "/Graphics/StickyNoteSelected.png");
 							else
-								bmp = new Bitmap(Application.StartupPath + @"\Graphics\StickyNote.png");
+								bmp = new Bitmap(Application.StartupPath + "/Graphics/StickyNote.png");
 							// The icon is 32 by 32 pixels at the note's rect corner, whatever the
 							// zoom. Selected notes use the highlighted bitmap.
 							graphics.DrawImage(bmp, (float)x, (float)y, 32, 32);
