@@ -212,6 +212,11 @@ namespace XtremeCommandBars
                 Group.Layout();
         }
 
+        internal virtual void Clicked(Control widget)
+        {
+            RaiseExecute();
+        }
+
         internal void RaiseExecute()
         {
             Owner.RaiseExecute(this);
@@ -231,7 +236,7 @@ namespace XtremeCommandBars
             b.Text = Caption;
             b.Image = Owner.Icons.Get(id);
             b.TextImageRelation = TextImageRelation.ImageAboveText;
-            b.Click += delegate { RaiseExecute(); };
+            b.Click += delegate { Clicked(b); };
             int w = Math.Max(TextRenderer.MeasureText(Caption.Replace("&", ""), b.Font).Width + 12, 40);
             if (b.Image != null)
                 w = Math.Max(w, b.Image.Width + 12);
@@ -270,6 +275,11 @@ namespace XtremeCommandBars
             Button b = (Button)base.CreateWidget();
             b.Text = Caption + " \u25BE";
             return b;
+        }
+
+        internal override void Clicked(Control widget)
+        {
+            OpenBelow(widget);
         }
 
         internal void OpenBelow(Control widget)

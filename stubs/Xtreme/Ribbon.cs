@@ -210,7 +210,7 @@ namespace XtremeCommandBars
         internal RibbonView(RibbonBar bar)
         {
             Dock = DockStyle.Top;
-            Height = 150;
+            Height = 146;
             TopRow.Dock = DockStyle.Top;
             TopRow.Height = 30;
             TopRow.WrapContents = false;
