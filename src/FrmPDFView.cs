@@ -711,6 +711,40 @@ namespace PDFEditor
 
 		public void ApplyWatermark()
 		{
+			string watermark = "Made with an unregistered copy of " + Application.ProductName;
+			pdftron.PDF.TextExtractor txt = new pdftron.PDF.TextExtractor();
+			for (pdftron.PDF.PageIterator itr = _pdfdoc.GetPageIterator(); itr.HasNext(); itr.Next())
+			{
+				pdftron.PDF.Page page = itr.Current();
+				// A page that already carries the line is not stamped again.
+				bool stamped = false;
+				txt.Begin(page);
+				for (pdftron.PDF.TextExtractor.Line line = txt.GetFirstLine(); line.IsValid() && !stamped; line = line.GetNextLine())
+				{
+					string lineText = "";
+					for (pdftron.PDF.TextExtractor.Word word = line.GetFirstWord(); word.IsValid(); word = word.GetNextWord())
+						lineText += word.GetString() + " ";
+					stamped = lineText.Trim() == watermark;
+				}
+				if (stamped)
+					continue;
+
+				// One grey line at the top left of the page.
+				pdftron.PDF.Rect box = page.GetMediaBox();
+				pdftron.PDF.ElementWriter writer = new pdftron.PDF.ElementWriter();
+				pdftron.PDF.ElementBuilder builder = new pdftron.PDF.ElementBuilder();
+				writer.Begin(page);
+				pdftron.PDF.Element element = builder.CreateTextBegin(pdftron.PDF.Font.Create(_pdfdoc, pdftron.PDF.Font.StandardType1Font.e_times_roman), 8);
+				writer.WriteElement(element);
+				element = builder.CreateTextRun(watermark);
+				element.GetGState().SetFillColorSpace(pdftron.PDF.ColorSpace.CreateDeviceRGB());
+				element.GetGState().SetFillColor(new pdftron.PDF.ColorPt(0.5, 0.5, 0.5));
+				element.SetTextMatrix(1, 0, 0, 1, box.x1 + 10, box.y2 - 10);
+				writer.WriteElement(element);
+				writer.WriteElement(builder.CreateTextEnd());
+				writer.End();
+			}
+			_pdfview.Update();
 		}
 		
 		public void SaveAs()
