@@ -49,7 +49,7 @@ namespace PDFEditor {
 				// The path, parameters ("%1") are required for the shell to open the file
 				commandKey.SetValue("", exeProgram + " \"%1\"");
 				// works with File Open Dialog interface
-				extAssocKey = Registry.CurrentUser.OpenSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Explorer\\FileExts\\.pdf", true);
+				extAssocKey = Registry.CurrentUser.CreateSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Explorer\\FileExts\\.pdf");
 				extAssocKey.SetValue("Application", className);
 				extAssocKey.SetValue("ProgID", className);
 				// The UserChoice key is deleted and recreated so the new ProgID replaces any
