@@ -1,0 +1,124 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+namespace PDFEditor.Tests
+{
+    /// <summary>Find (status-bar box and Search pane) and the Attachments pane, run through FrmMain.</summary>
+    public class SearchTests
+    {
+        const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+
+        static object Field(object o, string name)
+        {
+            return o.GetType().GetField(name, Private).GetValue(o);
+        }
+
+        static void Call(object o, string name, params object[] args)
+        {
+            o.GetType().GetMethod(name, Private).Invoke(o, args);
+        }
+
+        static FrmMain Open(string path)
+        {
+            FrmMain main = new FrmMain(path);
+            main.Show();
+            Application.DoEvents();
+            return main;
+        }
+
+        static string Selected(FrmPDFView view)
+        {
+            return ((pdftron.PDF.PDFView)Field(view, "_pdfview")).GetSelection().GetAsUnicode();
+        }
+
+        [Fact]
+        public void FindBoxSelectsEachHitOnEnterAndWraps()
+        {
+            FrmMain main = Open(TestApp.CopyOfSample());
+            try
+            {
+                FrmPDFView view = main.GetCurrentView();
+                ((TextBox)Field(main, "TxtSBFind")).Text = "NEEDLE";
+                foreach (int page in new[] { 1, 2, 1 })
+                {
+                    Call(main, "TxtSBFind_KeyPress", null, new KeyPressEventArgs('\r'));
+                    Assert.Equal(page, view.GetCurrentPage());
+                    Assert.Equal("needle", Selected(view));
+                }
+            }
+            finally
+            {
+                main.Dispose();
+            }
+        }
+
+        [Fact]
+        public void SearchPaneListsHitsChoosingOneGoesToItAndClosingClearsThem()
+        {
+            FrmMain main = Open(TestApp.CopyOfSample());
+            try
+            {
+                FrmPDFView view = main.GetCurrentView();
+                FrmPaneSearch pane = main.SearchPane;
+                ((TextBox)Field(pane, "TxtQuery")).Text = "needle";
+                Call(pane, "BtnSearch_Click", null, EventArgs.Empty);
+
+                ListView list = (ListView)Field(pane, "LstResults");
+                Assert.Equal(new[] { "1", "2" }, list.Items.Cast<ListViewItem>().Select(i => i.Text));
+                Assert.Equal("Another needle on page two", list.Items[1].SubItems[1].Text);
+
+                list.Items[1].Selected = true;
+                Assert.Equal(2, view.GetCurrentPage());
+                Assert.Equal("needle", Selected(view));
+
+                view.Close();
+                Assert.Empty(list.Items);
+            }
+            finally
+            {
+                main.Dispose();
+            }
+        }
+
+        [Fact]
+        public void AttachmentIsKeptAfterSaveAndReopenSavedOutAndRemoved()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".bin");
+            byte[] bytes = new byte[3000];
+            new Random(1).NextBytes(bytes);
+            File.WriteAllBytes(file, bytes);
+            string saved = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".pdf");
+
+            FrmMain main = Open(TestApp.CopyOfSample());
+            try
+            {
+                FrmPaneAttachments pane = (FrmPaneAttachments)Field(main, "frmPaneAttachments");
+                ListView list = (ListView)Field(pane, "LstAttachments");
+                Call(pane, "AddFile", file);
+                main.GetCurrentView().Save(saved);
+
+                Call(main, "OpenPdfFile", saved);
+                Assert.Equal(saved, main.GetCurrentView().FilePath);
+                ListViewItem item = list.Items.Cast<ListViewItem>().Single();
+                Assert.Equal(Path.GetFileName(file), item.Text);
+                Assert.Equal("3000", item.SubItems[1].Text);
+
+                string copy = file + ".out";
+                ((pdftron.PDF.FileSpec)item.Tag).Export(copy);
+                Assert.Equal(bytes, File.ReadAllBytes(copy));
+
+                item.Selected = true;
+                Call(pane, "BtnRemove_Click", null, EventArgs.Empty);
+                Assert.Empty(list.Items);
+            }
+            finally
+            {
+                main.Dispose();
+            }
+        }
+    }
+}
