@@ -300,7 +300,7 @@ namespace PDFEditor {
 		/// <summary>
 		/// Recursive, so the radio buttons inside groupBox3 also get the System style.
 		/// </summary>
-		private void SetFlatStyle(Control parent) {
+		internal static void SetFlatStyle(Control parent) {
 			foreach(Control control in parent.Controls) {
 				if(control is Button) {
 					((Button)control).FlatStyle = FlatStyle.System;
@@ -318,7 +318,7 @@ namespace PDFEditor {
 		/// Reading Handle creates the window if it does not exist yet, so every child has a handle
 		/// to skin.
 		/// </summary>
-		private void ApplySkinOnChild(Control parent) {
+		internal static void ApplySkinOnChild(Control parent) {
 			foreach(Control control in parent.Controls) {
 				FrmMain.skinFramework.ApplyWindow(control.Handle.ToInt32());
 				if(control.HasChildren) {
@@ -400,7 +400,7 @@ namespace PDFEditor {
 		/// part. "-3" parses as a number and gives {-3, -3}, which the caller rejects as less than
 		/// 1.
 		/// </summary>
-		private int[] ParseRange(string range) {
+		internal static int[] ParseRange(string range) {
 			int dummy = 0;
 			if(int.TryParse(range.Trim(), out dummy)) {
 				return new int[]{int.Parse(range.Trim()), int.Parse(range.Trim())};
