@@ -84,7 +84,7 @@ namespace XtremeCommandBars
 
         internal RibbonTab(RibbonBar bar, string caption)
         {
-            Page = new TabPage(caption);
+            Page = new TabPage(caption) { AutoScroll = true };
             groups = new RibbonGroups(bar, this);
         }
 
@@ -99,7 +99,7 @@ namespace XtremeCommandBars
             {
                 if (!g.Visible)
                     continue;
-                g.Box.Location = new Point(x, 2);
+                g.Box.Location = new Point(x + Page.AutoScrollPosition.X, 2);
                 x += g.Box.Width + 2;
             }
         }
@@ -190,7 +190,7 @@ namespace XtremeCommandBars
                     continue;
                 if (c.BeginGroup && x > 6)
                     x += 6;
-                if (c.Width > 0 && !(c.Widget is Button))
+                if (c.Width > 0)
                     c.Widget.Width = c.Width;
                 c.Widget.Location = new Point(x, c.Widget.Height >= 60 ? 16 : 20);
                 x += c.Widget.Width + 2;
@@ -210,7 +210,7 @@ namespace XtremeCommandBars
         internal RibbonView(RibbonBar bar)
         {
             Dock = DockStyle.Top;
-            Height = 146;
+            Height = 164;
             TopRow.Dock = DockStyle.Top;
             TopRow.Height = 30;
             TopRow.WrapContents = false;
