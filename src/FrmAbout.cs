@@ -109,26 +109,13 @@ namespace PDFEditor {
 			LblVersion.Text = "Version " + assembly.GetName().Version;
 			LblCopyright.Text = ((AssemblyCopyrightAttribute)Attribute.GetCustomAttribute(assembly, typeof(AssemblyCopyrightAttribute))).Copyright;
 
-			BtnOK.FlatStyle = FlatStyle.System;
-		}
-
-		/// <summary>
-		/// Reading Handle creates the window if it does not exist yet, so every child has a handle
-		/// to skin.
-		/// </summary>
-		private void ApplySkinOnChild(Control parent) {
-			foreach(Control control in parent.Controls) {
-				FrmMain.skinFramework.ApplyWindow(control.Handle.ToInt32());
-				if(control.HasChildren) {
-					ApplySkinOnChild(control);
-				}
-			}
+			FrmPageOptions.SetFlatStyle(this);
 		}
 
 		protected override void OnVisibleChanged( EventArgs e ) {
 			base.OnVisibleChanged (e);
 
-			ApplySkinOnChild(this);
+			FrmPageOptions.ApplySkinOnChild(this);
 		}
 
 		private void FrmAbout_Load(object sender, System.EventArgs e) {

@@ -128,37 +128,13 @@ namespace PDFEditor {
 		public FrmRegister() {
 			InitializeComponent();
 
-			SetFlatStyle(this);
-		}
-
-		private void SetFlatStyle(Control parent) {
-			foreach(Control control in parent.Controls) {
-				if(control is Button) {
-					((Button)control).FlatStyle = FlatStyle.System;
-				}
-
-				if(control.HasChildren) {
-					SetFlatStyle(control);
-				}
-			}
-		}
-		/// <summary>
-		/// Reading Handle creates the window if it does not exist yet, so every child has a handle
-		/// to skin.
-		/// </summary>
-		private void ApplySkinOnChild(Control parent) {
-			foreach(Control control in parent.Controls) {
-				FrmMain.skinFramework.ApplyWindow(control.Handle.ToInt32());
-				if(control.HasChildren) {
-					ApplySkinOnChild(control);
-				}
-			}
+			FrmPageOptions.SetFlatStyle(this);
 		}
 
 		protected override void OnVisibleChanged( EventArgs e ) {
 			base.OnVisibleChanged (e);
 
-			ApplySkinOnChild(this);
+			FrmPageOptions.ApplySkinOnChild(this);
 		}
 		#region Events
 		private void FrmRegister_Load(object sender, System.EventArgs e) {

@@ -9,7 +9,7 @@ namespace PDFEditor {
 	/// Single instance, reached through Me because the constructor is private. Keeps the trial
 	/// start and the registration in the current user's key of the program.
 	/// </summary>
-	class RegistrationManager {
+	public class RegistrationManager {
 		private const string KeyPath = "Software\\Classic PDF Editor";
 		private const string FirstRunValue = "FirstRun";
 		private const string UserNameValue = "UserName";
