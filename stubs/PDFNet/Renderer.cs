@@ -91,13 +91,14 @@ namespace pdftron.PDF
 			{
 				g.SmoothingMode = antiAlias ? SmoothingMode.AntiAlias : SmoothingMode.None;
 				g.InterpolationMode = smoothImages ? InterpolationMode.HighQualityBicubic : InterpolationMode.NearestNeighbor;
-				g.MultiplyTransform(toDevice.ToMatrix());
-
 				Rect box = page.GetCropBox();
-				RectangleF pageRect = RectangleF.FromLTRB((float)Math.Min(box.x1, box.x2), (float)Math.Min(box.y1, box.y2),
-					(float)Math.Max(box.x1, box.x2), (float)Math.Max(box.y1, box.y2));
-				g.FillRectangle(Brushes.White, pageRect);
-				g.IntersectClip(pageRect);
+				double x1 = box.x1, y1 = box.y1, x2 = box.x2, y2 = box.y2;
+				toDevice.Apply(ref x1, ref y1);
+				toDevice.Apply(ref x2, ref y2);
+				RectangleF deviceRect = RectangleF.FromLTRB((float)Math.Min(x1, x2), (float)Math.Min(y1, y2),
+					(float)Math.Max(x1, x2), (float)Math.Max(y1, y2));
+				g.FillRectangle(Brushes.White, deviceRect);
+				g.IntersectClip(deviceRect);
 
 				ElementReader reader = new ElementReader();
 				reader.Begin(page);
@@ -107,10 +108,10 @@ namespace pdftron.PDF
 					switch (element.GetType())
 					{
 						case Element.Type.e_text:
-							DrawText(g, element);
+							DrawText(g, element, toDevice);
 							break;
 						case Element.Type.e_image:
-							DrawImage(g, element);
+							DrawImage(g, element, toDevice);
 							break;
 					}
 				}
@@ -122,19 +123,24 @@ namespace pdftron.PDF
 			}
 		}
 
-		static void DrawImage(Graphics g, Element element)
+		static void DrawImage(Graphics g, Element element, Xform toDevice)
 		{
-			Bitmap bmp = element.GetBitmap();
-			if (bmp == null)
-				return;
-			Rect r = new Rect();
-			element.GetBBox(r);
-			// upper-left, upper-right and lower-left corners of the image on the page
-			PointF[] dest = {
-				new PointF((float)r.x1, (float)r.y2),
-				new PointF((float)r.x2, (float)r.y2),
-				new PointF((float)r.x1, (float)r.y1) };
-			g.DrawImage(bmp, dest);
+			using (Bitmap bmp = element.GetBitmap())
+			{
+				if (bmp == null)
+					return;
+				Rect r = new Rect();
+				element.GetBBox(r);
+				// upper-left, upper-right and lower-left corners of the image on the page
+				double[] xs = { r.x1, r.x2, r.x1 }, ys = { r.y2, r.y2, r.y1 };
+				PointF[] dest = new PointF[3];
+				for (int i = 0; i < 3; i++)
+				{
+					toDevice.Apply(ref xs[i], ref ys[i]);
+					dest[i] = new PointF((float)xs[i], (float)ys[i]);
+				}
+				g.DrawImage(bmp, dest);
+			}
 		}
 
 		static readonly Dictionary<string, FontFamily> families = new Dictionary<string, FontFamily>();
@@ -172,9 +178,9 @@ namespace pdftron.PDF
 			}
 		}
 
-		// The run's glyphs as a path, stretched to fill the run's bounding box, so the drawing
-		// matches the box that selection and hit testing use.
-		static void DrawText(Graphics g, Element element)
+		// The run's glyphs as a path, as wide as the run's bounding box, so the drawing matches
+		// the box that selection and hit testing use.
+		static void DrawText(Graphics g, Element element, Xform toDevice)
 		{
 			string text = element.GetTextString();
 			if (text == null || text.Trim().Length == 0)
@@ -202,15 +208,27 @@ namespace pdftron.PDF
 			double cell = MeasureEm * (family.GetCellAscent(style) + family.GetCellDescent(style)) / (double)family.GetEmHeight(style);
 			if (width <= 0)
 				return;
+			double k = bw / width; // the run's width, glyphs in proportion, centred on the box
 
+			// The glyphs stay in their large em units and the world transform scales them down:
+			// libgdiplus fills a path about a world unit beyond its outline.
+			GraphicsState state = g.Save();
 			using (GraphicsPath path = new GraphicsPath())
-			using (Matrix place = new Matrix((float)(bw / width), 0, 0, (float)(-bh / cell), (float)r.x1, (float)r.y2))
+			using (Matrix device = toDevice.ToMatrix())
+			using (Matrix place = new Matrix((float)k, 0, 0, (float)-k, (float)r.x1, (float)((r.y1 + r.y2 + cell * k) / 2)))
 			using (SolidBrush brush = new SolidBrush(ToColor(gs.GetFillColor())))
 			{
 				path.AddString(text, family, (int)style, MeasureEm, PointF.Empty, format);
-				path.Transform(place);
+				// set at once: libgdiplus misplaces the clip when transforms are multiplied in turn
+				place.Multiply(device, MatrixOrder.Append);
+				using (Matrix world = g.Transform)
+				{
+					place.Multiply(world, MatrixOrder.Append);
+					g.Transform = place;
+				}
 				g.FillPath(brush, path);
 			}
+			g.Restore(state);
 		}
 
 		static Color ToColor(ColorPt c)
