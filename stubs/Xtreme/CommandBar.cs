@@ -64,7 +64,7 @@ namespace XtremeCommandBars
             foreach (CommandBarControl c in controls.List)
             {
                 Owner.RaiseUpdate(c);
-                menu.Items.Add(c.CreateMenuItem(menu));
+                c.AddMenuItems(menu.Items);
             }
             return menu;
         }
@@ -244,14 +244,14 @@ namespace XtremeCommandBars
             return b;
         }
 
-        internal virtual ToolStripItem CreateMenuItem(ContextMenuStrip menu)
+        internal virtual void AddMenuItems(ToolStripItemCollection items)
         {
             ToolStripMenuItem item = new ToolStripMenuItem(Caption, Owner.Icons.Get(id));
             item.Checked = isChecked;
             item.Enabled = enabled;
             item.Visible = visible;
             item.Click += delegate { RaiseExecute(); };
-            return item;
+            items.Add(item);
         }
 
         internal void AttachWidget(RibbonGroup group)
@@ -287,13 +287,6 @@ namespace XtremeCommandBars
             CommandBar.BuildMenu().Show(widget, new Point(0, widget.Height));
         }
 
-        internal override ToolStripItem CreateMenuItem(ContextMenuStrip menu)
-        {
-            ToolStripMenuItem item = new ToolStripMenuItem(Caption, Owner.Icons.Get(Id));
-            foreach (CommandBarControl c in CommandBar.Controls.List)
-                item.DropDownItems.Add(c.CreateMenuItem(menu));
-            return item;
-        }
     }
 
     /// <summary>An edit box: Enter raises Execute with the typed Text.</summary>
@@ -467,44 +460,39 @@ namespace XtremeCommandBars
         }
     }
 
-    /// <summary>A grid of colour swatches in a popup; choosing one sets Color and raises Execute.</summary>
+    /// <summary>
+    /// The colours of a popup, one menu item each with its swatch; choosing one sets Color and
+    /// raises Execute.
+    /// </summary>
     public class CommandBarControlColorSelector : CommandBarControl
     {
         static readonly Color[] Colors = {
-            System.Drawing.Color.Black, System.Drawing.Color.Brown, System.Drawing.Color.Olive, System.Drawing.Color.DarkGreen,
-            System.Drawing.Color.Teal, System.Drawing.Color.Navy, System.Drawing.Color.Indigo, System.Drawing.Color.DimGray,
-            System.Drawing.Color.DarkRed, System.Drawing.Color.OrangeRed, System.Drawing.Color.Goldenrod, System.Drawing.Color.Green,
-            System.Drawing.Color.DarkCyan, System.Drawing.Color.Blue, System.Drawing.Color.SlateBlue, System.Drawing.Color.Gray,
-            System.Drawing.Color.Red, System.Drawing.Color.Orange, System.Drawing.Color.YellowGreen, System.Drawing.Color.SeaGreen,
-            System.Drawing.Color.MediumTurquoise, System.Drawing.Color.RoyalBlue, System.Drawing.Color.Purple, System.Drawing.Color.DarkGray,
-            System.Drawing.Color.Magenta, System.Drawing.Color.Gold, System.Drawing.Color.Yellow, System.Drawing.Color.Lime,
-            System.Drawing.Color.Cyan, System.Drawing.Color.DeepSkyBlue, System.Drawing.Color.Plum, System.Drawing.Color.Silver,
-            System.Drawing.Color.Pink, System.Drawing.Color.Tan, System.Drawing.Color.LightYellow, System.Drawing.Color.PaleGreen,
-            System.Drawing.Color.LightCyan, System.Drawing.Color.LightBlue, System.Drawing.Color.Lavender, System.Drawing.Color.White };
+            System.Drawing.Color.Black, System.Drawing.Color.White, System.Drawing.Color.Red, System.Drawing.Color.Green,
+            System.Drawing.Color.Blue, System.Drawing.Color.Yellow, System.Drawing.Color.Orange, System.Drawing.Color.Purple,
+            System.Drawing.Color.Brown, System.Drawing.Color.Gray, System.Drawing.Color.Navy, System.Drawing.Color.Teal,
+            System.Drawing.Color.Olive, System.Drawing.Color.Maroon, System.Drawing.Color.Silver, System.Drawing.Color.Magenta };
 
         public uint Color { get; set; }
 
-        internal override ToolStripItem CreateMenuItem(ContextMenuStrip menu)
+        internal override void AddMenuItems(ToolStripItemCollection items)
         {
-            Panel grid = new Panel();
-            grid.Size = new Size(8 * 18 + 2, 5 * 18 + 2);
-            for (int i = 0; i < Colors.Length; i++)
+            foreach (Color swatch in Colors)
             {
-                Color swatch = Colors[i];
-                Button b = new Button();
-                b.FlatStyle = FlatStyle.Flat;
-                b.BackColor = swatch;
-                b.Size = new Size(16, 16);
-                b.Location = new Point(2 + (i % 8) * 18, 2 + (i / 8) * 18);
-                b.Click += delegate
+                Color chosen = swatch;
+                Bitmap image = new Bitmap(16, 16);
+                using (Graphics g = Graphics.FromImage(image))
                 {
-                    menu.Close();
-                    Color = (uint)ColorTranslator.ToOle(swatch);
+                    g.Clear(chosen);
+                    g.DrawRectangle(Pens.Gray, 0, 0, 15, 15);
+                }
+                ToolStripMenuItem item = new ToolStripMenuItem(chosen.Name, image);
+                item.Click += delegate
+                {
+                    Color = (uint)ColorTranslator.ToOle(chosen);
                     RaiseExecute();
                 };
-                grid.Controls.Add(b);
+                items.Add(item);
             }
-            return new ToolStripControlHost(grid);
         }
     }
 
