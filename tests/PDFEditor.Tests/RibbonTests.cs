@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -11,48 +10,35 @@ namespace PDFEditor.Tests
 {
     /// <summary>
     /// The main window as a user meets it: the ribbon, its key bindings and update pass, the
-    /// status-bar panel, the popups, the document tabs and the panes. Each test runs its own main
-    /// window in its own message loop and types keys into it through xdotool.
+    /// status-bar panel, the popups, the document tabs and the panes. Keys are typed into the window
+    /// through xdotool.
     /// </summary>
     public class RibbonTests
     {
         const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
 
         /// <summary>
-        /// One main window for these tests, in its own thread's message loop (menus take keys
-        /// only there); it lives as long as the test run, like the program's single window.
+        /// A main window of these tests' own, in the shared UI thread's message loop (menus take
+        /// keys only there); like the program's single window it is never closed.
         /// </summary>
         sealed class Window
         {
             public FrmMain Main;
 
-            public Window()
-            {
-                ManualResetEvent shown = new ManualResetEvent(false);
-                Thread ui = new Thread(() =>
-                {
-                    Main = new FrmMain("");
-                    Main.Shown += delegate { shown.Set(); };
-                    Application.Run(Main);
-                });
-                ui.SetApartmentState(ApartmentState.STA);
-                ui.IsBackground = true;
-                ui.Start();
-                shown.WaitOne();
-            }
-
             /// <summary>Runs body in the window's thread, then lets the update pass run.</summary>
             public void Do(Action<FrmMain> body)
             {
-                Exception error = null;
-                Main.Invoke((MethodInvoker)delegate
+                Ui.Run(m =>
                 {
+                    if (Main == null)
+                    {
+                        Main = new FrmMain("");
+                        Main.Show();
+                    }
                     FrmMain.Me = Main;
-                    try { body(Main); } catch (Exception e) { error = e; }
+                    body(Main);
                 });
                 Thread.Sleep(300);
-                if (error != null)
-                    ExceptionDispatchInfo.Capture(error is TargetInvocationException ? error.InnerException : error).Throw();
             }
 
             /// <summary>Types keys ("ctrl+f", "Down Return") into the window, the pointer out of the way.</summary>
@@ -66,7 +52,7 @@ namespace PDFEditor.Tests
             }
         }
 
-        static Window window;
+        static readonly Window window = new Window();
 
         /// <summary>
         /// The window with its (unmodified) documents closed and both panes closed, then path
@@ -74,8 +60,6 @@ namespace PDFEditor.Tests
         /// </summary>
         static Window Start(string path = null)
         {
-            if (window == null)
-                window = new Window();
             window.Do(main =>
             {
                 foreach (Form child in main.MdiChildren)
