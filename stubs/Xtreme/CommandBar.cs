@@ -107,6 +107,8 @@ namespace XtremeCommandBars
         internal XTPControlType Type;
         internal string Caption;
         internal Control Widget;
+        /// <summary>The line before the control when it begins a group.</summary>
+        internal Panel Separator;
         internal RibbonGroup Group;
         int id;
         bool enabled = true, isChecked, visible = true, beginGroup;
@@ -224,7 +226,8 @@ namespace XtremeCommandBars
 
         internal void ShowChecked()
         {
-            Widget.BackColor = isChecked ? Color.LightSteelBlue : SystemColors.Control;
+            if (Widget is Button)
+                Widget.BackColor = isChecked ? Color.LightSteelBlue : SystemColors.Control;
         }
 
         /// <summary>The Windows Forms control that shows this command in a ribbon group.</summary>

@@ -186,10 +186,20 @@ namespace XtremeCommandBars
             foreach (CommandBarControl c in Controls)
             {
                 c.Widget.Visible = c.Visible;
+                if (c.Separator != null)
+                    c.Separator.Visible = c.Visible && c.BeginGroup && x > 6;
                 if (!c.Visible)
                     continue;
                 if (c.BeginGroup && x > 6)
-                    x += 6;
+                {
+                    if (c.Separator == null)
+                    {
+                        c.Separator = new Panel { BackColor = SystemColors.ControlDark, Size = new Size(1, 60) };
+                        Box.Controls.Add(c.Separator);
+                    }
+                    c.Separator.Location = new Point(x + 3, 17);
+                    x += 8;
+                }
                 if (c.Width > 0)
                     c.Widget.Width = c.Width;
                 c.Widget.Location = new Point(x, c.Widget.Height >= 60 ? 16 : 20);
