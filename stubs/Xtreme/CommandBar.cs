@@ -289,7 +289,6 @@ namespace XtremeCommandBars
         {
             CommandBar.BuildMenu().Show(widget, new Point(0, widget.Height));
         }
-
     }
 
     /// <summary>An edit box: Enter raises Execute with the typed Text.</summary>
@@ -570,7 +569,6 @@ namespace XtremeCommandBars
             {
                 if (part == "Ctrl") k |= Keys.Control;
                 else if (part == "Shift") k |= Keys.Shift;
-                else if (part == "Alt") k |= Keys.Alt;
                 else k |= (Keys)Enum.Parse(typeof(Keys), part);
             }
             if (bindings.Count == 0)
@@ -583,26 +581,19 @@ namespace XtremeCommandBars
             Application.RemoveMessageFilter(this);
         }
 
-        /// <summary>Runs the command bound to keyData when the key went to a window of this form.</summary>
-        internal bool ProcessKey(Control target, Keys keyData)
-        {
-            int id;
-            if (target == null || target.TopLevelControl != owner.TopLevelControl || !bindings.TryGetValue(keyData, out id))
-                return false;
-            CommandBarControl c = owner.Ribbon != null ? owner.Ribbon.FindControl(null, id, null, null) : null;
-            if (c == null)
-                c = CommandBarControl.Create(owner, XTPControlType.xtpControlButton, id, "");
-            c.RaiseExecute();
-            return true;
-        }
-
+        /// <summary>Runs the command bound to the key when it went to a window of this form.</summary>
         bool IMessageFilter.PreFilterMessage(ref Message m)
         {
-            const int WM_KEYDOWN = 0x100, WM_SYSKEYDOWN = 0x104;
-            if (m.Msg != WM_KEYDOWN && m.Msg != WM_SYSKEYDOWN)
+            const int WM_KEYDOWN = 0x100;
+            int id;
+            if (m.Msg != WM_KEYDOWN)
                 return false;
+            Control target = Control.FromChildHandle(m.HWnd);
             Keys keyData = (Keys)(int)m.WParam & Keys.KeyCode | Control.ModifierKeys;
-            return ProcessKey(Control.FromChildHandle(m.HWnd), keyData);
+            if (target == null || target.TopLevelControl != owner.TopLevelControl || !bindings.TryGetValue(keyData, out id))
+                return false;
+            owner.Ribbon.FindControl(null, id, null, null).RaiseExecute();
+            return true;
         }
     }
 }

@@ -17,7 +17,7 @@ namespace XtremeCommandBars
 
         internal RibbonBar(AxCommandBars owner, string title) : base(owner, title)
         {
-            View = new RibbonView(this);
+            View = new RibbonView();
             quickAccess = new CommandBarControls(this, QuickAccessAdded);
         }
 
@@ -217,7 +217,7 @@ namespace XtremeCommandBars
         internal readonly TabControl Tabs = new TabControl();
         internal readonly ToolTip ToolTip = new ToolTip();
 
-        internal RibbonView(RibbonBar bar)
+        internal RibbonView()
         {
             Dock = DockStyle.Top;
             Height = 164;
