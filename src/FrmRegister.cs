@@ -116,7 +116,7 @@ namespace PDFEditor {
             this.Name = "FrmRegister";
             this.ShowIcon = false;
             this.ShowInTaskbar = false;
-            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "Register";
             this.Load += new System.EventHandler(this.FrmRegister_Load);
             this.ResumeLayout(false);
