@@ -44,7 +44,6 @@ namespace PDFEditor
 			this.ClientSize = new System.Drawing.Size(1, 1);
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
 			this.Name = "FrmStickerLink";
-			this.ShowIcon = false;
 			this.ShowInTaskbar = false;
 			this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
 			this.ResumeLayout(false);
