@@ -247,8 +247,6 @@ namespace pdftron.PDF
 			drag = Drag.None;
 		}
 
-		public ToolMode GetToolMode() { return tool; }
-
 		// ---------------------------------------------------------------- layout
 
 		double ScaleFor(double w, double h)

@@ -131,15 +131,20 @@ namespace pdftron.PDF
 					return;
 				Rect r = new Rect();
 				element.GetBBox(r);
-				// upper-left, upper-right and lower-left corners of the image on the page
-				double[] xs = { r.x1, r.x2, r.x1 }, ys = { r.y2, r.y2, r.y1 };
-				PointF[] dest = new PointF[3];
-				for (int i = 0; i < 3; i++)
+				// One world transform from image pixels (y down) to the device, set at once:
+				// libgdiplus misplaces the clip when transforms are multiplied in turn, and drops
+				// images placed by points under a page unit.
+				GraphicsState state = g.Save();
+				using (Matrix place = new Matrix((float)((r.x2 - r.x1) / bmp.Width), 0, 0, (float)(-(r.y2 - r.y1) / bmp.Height), (float)r.x1, (float)r.y2))
+				using (Matrix device = toDevice.ToMatrix())
+				using (Matrix world = g.Transform)
 				{
-					toDevice.Apply(ref xs[i], ref ys[i]);
-					dest[i] = new PointF((float)xs[i], (float)ys[i]);
+					place.Multiply(device, MatrixOrder.Append);
+					place.Multiply(world, MatrixOrder.Append);
+					g.Transform = place;
+					g.DrawImage(bmp, new RectangleF(0, 0, bmp.Width, bmp.Height));
 				}
-				g.DrawImage(bmp, dest);
+				g.Restore(state);
 			}
 		}
 
