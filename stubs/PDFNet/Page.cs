@@ -33,7 +33,7 @@ namespace pdftron.PDF
 			if (crop != null) p.crop = crop.Copy();
 			p.rotation = rotation;
 			foreach (Element e in elements) p.elements.Add(e.Copy());
-			foreach (Annot a in annots) p.annots.Add(a.Copy());
+			foreach (Annot a in annots) p.annots.Add(a.Copy(d));
 			return p;
 		}
 
@@ -94,23 +94,25 @@ namespace pdftron.PDF
 			e_Projection, e_RichMedia, e_Unknown
 		}
 
+		internal PDFDoc doc;
 		internal Type type;
 		internal Rect rect;
 		internal string contents = "";
 		internal Date date = new Date();
 		internal ColorPt color;
 
-		internal Annot(Type type, Rect rect)
+		internal Annot(PDFDoc doc, Type type, Rect rect)
 		{
+			this.doc = doc;
 			this.type = type;
 			this.rect = rect.Copy();
 		}
 
-		public static Annot Create(SDFDoc doc, Type type, Rect pos) { return new Annot(type, pos); }
+		public static Annot Create(SDFDoc doc, Type type, Rect pos) { return new Annot(doc.pdf, type, pos); }
 
-		internal Annot Copy()
+		internal Annot Copy(PDFDoc d)
 		{
-			Annot a = new Annot(type, rect);
+			Annot a = new Annot(d, type, rect);
 			a.contents = contents;
 			a.date = date;
 			a.color = color;
@@ -123,12 +125,14 @@ namespace pdftron.PDF
 		public Rect GetRect() { return rect.Copy(); }
 
 		public string GetTextContents() { return contents; }
-		public void SetTextContents(string contents) { this.contents = contents ?? ""; }
+		public void SetTextContents(string contents) { this.contents = contents ?? ""; Touch(); }
 
 		public Date GetDate() { return date; }
-		public void SetDate(Date date) { this.date = date; }
+		public void SetDate(Date date) { this.date = date; Touch(); }
 
-		public void SetColor(ColorPt c) { color = c; }
+		public void SetColor(ColorPt c) { color = c; Touch(); }
+
+		void Touch() { if (doc != null) doc.modified = true; }
 	}
 
 	/// <summary>A PDF date (D:YYYYMMDDHHmmSS).</summary>

@@ -31,7 +31,7 @@ namespace pdftron.PDF
 				using (PdfDocument pdf = PdfDocument.Open(bytes))
 				{
 					Dictionary<string, Font> fonts = new Dictionary<string, Font>();
-					for (int n = 1; n <= pdf.NumberOfPages; n++) doc.pages.Add(ReadPage(doc, pdf.GetPage(n), fonts));
+					for (int n = 1; n <= pdf.NumberOfPages; n++) doc.pages.Add(ReadPage(doc, pdf, pdf.GetPage(n), fonts));
 					IReadOnlyList<EmbeddedFile> files;
 					if (pdf.Advanced.TryGetEmbeddedFiles(out files) && files.Count > 0)
 					{
@@ -50,7 +50,7 @@ namespace pdftron.PDF
 			catch (Exception e) { throw new PDFNetException(e.Message, e); }
 		}
 
-		static Page ReadPage(PDFDoc doc, UglyToad.PdfPig.Content.Page p, Dictionary<string, Font> fonts)
+		static Page ReadPage(PDFDoc doc, PdfDocument pdf, UglyToad.PdfPig.Content.Page p, Dictionary<string, Font> fonts)
 		{
 			Page page = new Page(doc, ToRect(p.MediaBox.Bounds));
 			Rect crop = ToRect(p.CropBox.Bounds);
@@ -74,7 +74,7 @@ namespace pdftron.PDF
 			{
 				if (l.TextOrientation != TextOrientation.Horizontal || string.IsNullOrEmpty(l.Value)) continue;
 				double size = Math.Round(l.PointSize, 2);
-				var rgb = l.Color.ToRGBValues();
+				var rgb = Rgb(l);
 				double gap = l.StartBaseLine.X - endX;
 				bool same = run != null && l.FontName == runFont && run.gs.fontSize == size
 					&& run.gs.fill.c[0] == rgb.r && run.gs.fill.c[1] == rgb.g && run.gs.fill.c[2] == rgb.b
@@ -97,26 +97,57 @@ namespace pdftron.PDF
 			}
 			Finish(page, run, startX, endX);
 
-			foreach (UglyToad.PdfPig.Annotations.Annotation a in p.GetAnnotations())
-			{
-				Annot.Type type;
-				if (!Enum.TryParse("e_" + a.Type, true, out type)) type = Annot.Type.e_Unknown;
-				Annot annot = new Annot(type, ToRect(a.Rectangle));
-				annot.contents = a.Content ?? "";
-				annot.date = Date.Parse(a.ModifiedDate);
-				IToken c;
-				ArrayToken arr;
-				if (a.AnnotationDictionary.Data.TryGetValue("C", out c) && (arr = c as ArrayToken) != null && arr.Length >= 3)
-					annot.color = new ColorPt(Num(arr.Data[0]), Num(arr.Data[1]), Num(arr.Data[2]));
-				page.annots.Add(annot);
-			}
+			IToken annots;
+			ArrayToken list;
+			if (p.Dictionary.Data.TryGetValue("Annots", out annots) && (list = Resolve(pdf, annots) as ArrayToken) != null)
+				foreach (IToken t in list.Data)
+				{
+					DictionaryToken d = Resolve(pdf, t) as DictionaryToken;
+					if (d == null) continue;
+					Annot.Type type;
+					if (!Enum.TryParse("e_" + Text(pdf, d, "Subtype"), true, out type)) type = Annot.Type.e_Unknown;
+					double[] r = Numbers(pdf, d, "Rect");
+					Annot annot = new Annot(doc, type, r.Length >= 4 ? new Rect(r[0], r[1], r[2], r[3]) : new Rect());
+					annot.contents = Text(pdf, d, "Contents") ?? "";
+					annot.date = Date.Parse(Text(pdf, d, "M"));
+					double[] c = Numbers(pdf, d, "C");
+					if (c.Length >= 3) annot.color = new ColorPt(c[0], c[1], c[2]);
+					page.annots.Add(annot);
+				}
 			return page;
 		}
 
-		static double Num(IToken t)
+		/// <summary>A pattern fill has no RGB value; its letters are taken as black.</summary>
+		static (double r, double g, double b) Rgb(Letter l)
 		{
-			NumericToken n = t as NumericToken;
-			return n == null ? 0 : n.Double;
+			try { return l.Color.ToRGBValues(); }
+			catch (Exception) { return (0, 0, 0); }
+		}
+
+		static IToken Resolve(PdfDocument pdf, IToken t)
+		{
+			IndirectReferenceToken r = t as IndirectReferenceToken;
+			return r == null ? t : pdf.Structure.GetObject(r.Data).Data;
+		}
+
+		/// <summary>A name's or string's text in the dictionary, null when missing.</summary>
+		static string Text(PdfDocument pdf, DictionaryToken d, string key)
+		{
+			IToken t;
+			if (!d.Data.TryGetValue(key, out t)) return null;
+			t = Resolve(pdf, t);
+			if (t is NameToken) return ((NameToken)t).Data;
+			if (t is StringToken) return ((StringToken)t).Data;
+			if (t is HexToken) return ((HexToken)t).Data;
+			return null;
+		}
+
+		static double[] Numbers(PdfDocument pdf, DictionaryToken d, string key)
+		{
+			IToken t;
+			ArrayToken a;
+			if (!d.Data.TryGetValue(key, out t) || (a = Resolve(pdf, t) as ArrayToken) == null) return new double[0];
+			return a.Data.Select(x => { NumericToken n = Resolve(pdf, x) as NumericToken; return n == null ? 0 : n.Double; }).ToArray();
 		}
 
 		/// <summary>Stretches the run so that its width in the standard font's metrics is the width

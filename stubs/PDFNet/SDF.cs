@@ -170,17 +170,18 @@ namespace pdftron.PDF
 	/// members are the ones FrmPDFView's bookmark handlers call.</summary>
 	public class Bookmark
 	{
+		internal bool valid;
 		internal string title = "";
 		internal bool open;
 		internal Bookmark next, firstChild;
 		internal Action action = new Action();
 
-		public bool IsValid() { return title != null; }
-		public Bookmark GetNext() { return next ?? new Bookmark { title = null }; }
+		public bool IsValid() { return valid; }
+		public Bookmark GetNext() { return next ?? new Bookmark(); }
 		public string GetTitle() { return title; }
 		public bool IsOpen() { return open; }
 		public bool HasChildren() { return firstChild != null; }
-		public Bookmark GetFirstChild() { return firstChild ?? new Bookmark { title = null }; }
+		public Bookmark GetFirstChild() { return firstChild ?? new Bookmark(); }
 		public Action GetAction() { return action; }
 	}
 
@@ -243,11 +244,6 @@ namespace pdftron.PDF.OCG
 		}
 
 		public void SetState(Group grp, bool state) { states[grp.GetName()] = state; }
-		public bool GetState(Group grp)
-		{
-			bool on;
-			return !states.TryGetValue(grp.GetName(), out on) || on;
-		}
 	}
 }
 
