@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Text;
+using System.Threading;
 using System.Windows.Forms;
 
 namespace pdftron.PDF
@@ -76,6 +77,7 @@ namespace pdftron.PDF
 		Point dragStart;
 		double dragH, dragV;
 		Rectangle selectRect = Rectangle.Empty;
+		Thread uiThread = Thread.CurrentThread;
 
 		public PDFView()
 		{
@@ -413,9 +415,11 @@ namespace pdftron.PDF
 		// Scrolls by the given pixels; in the one-page modes scrolling past a page's end turns it.
 		public void OnScroll(int pix_dx, int pix_dy)
 		{
-			if (InvokeRequired)
+			// from another thread: run on the UI thread, or not at all without a window
+			if (Thread.CurrentThread != uiThread)
 			{
-				Invoke(new Action<int, int>(OnScroll), pix_dx, pix_dy);
+				if (IsHandleCreated)
+					Invoke(new Action<int, int>(OnScroll), pix_dx, pix_dy);
 				return;
 			}
 			if (!Continuous && cur > 0 && pix_dy != 0)
@@ -444,9 +448,10 @@ namespace pdftron.PDF
 		// Puts canvas y at the top of the view; in the one-page modes the page there becomes current.
 		public void SetVScrollPos(double vpos)
 		{
-			if (InvokeRequired)
+			if (Thread.CurrentThread != uiThread)
 			{
-				Invoke(new Action<double>(SetVScrollPos), vpos);
+				if (IsHandleCreated)
+					Invoke(new Action<double>(SetVScrollPos), vpos);
 				return;
 			}
 			if (!Continuous && pages.Length > 0)

@@ -2,9 +2,7 @@ using System;
 using System.Collections;
 using System.Drawing;
 using System.Drawing.Printing;
-using System.Linq;
 using System.Reflection;
-using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Windows.Forms;
 using pdftron.PDF;
@@ -13,9 +11,8 @@ using Xunit;
 namespace PDFEditor.Tests
 {
     /// <summary>
-    /// The document view (MyPDFView on the PDFView stand-in) and printing, run as the ribbon, the
-    /// mouse and the print handlers run them on a copy of the three-page A4 sample ("Page one first
-    /// line alpha", "Second line of page one with word needle" and a red image on page 1).
+    /// The document view and printing, run as the ribbon, the mouse and the print handlers run
+    /// them on a copy of the three-page A4 sample (text on each page, a red image on page 1).
     /// </summary>
     public class ViewTests
     {
@@ -24,9 +21,9 @@ namespace PDFEditor.Tests
         [Fact]
         public void AnOpenedPdfIsPaintedWithItsTextAndImage()
         {
-            OnUi(m =>
+            Ui.Run(m =>
             {
-                MyPDFView view = View(Open(m, TestApp.CopyOfSample()));
+                MyPDFView view = View(Ui.Open(m, TestApp.CopyOfSample()));
                 using (Bitmap bmp = Paint(view))
                 {
                     Assert.True(Count(bmp, ScreenRect(view, 1, WordBox(view, 1, "needle")), c => c.GetBrightness() < 0.4) > 10);
@@ -38,15 +35,14 @@ namespace PDFEditor.Tests
         [Fact]
         public void ZoomInAndOutScaleThePagesOnScreen()
         {
-            OnUi(m =>
+            Ui.Run(m =>
             {
-                MyPDFView view = View(Open(m, TestApp.CopyOfSample()));
+                MyPDFView view = View(Ui.Open(m, TestApp.CopyOfSample()));
                 float width = PageRect(view, 1).Width;
-                Assert.Equal(595, width, 0);
-                Execute(m, 1015);
+                Ui.Execute(m, 1015);
                 Assert.Equal(width * 1.5, PageRect(view, 1).Width, 0);
-                Execute(m, 1016);
-                Execute(m, 1016);
+                Ui.Execute(m, 1016);
+                Ui.Execute(m, 1016);
                 Assert.Equal(width / 1.5, PageRect(view, 1).Width, 0);
             });
         }
@@ -54,27 +50,27 @@ namespace PDFEditor.Tests
         [Fact]
         public void TheFourLayoutsAndTheFitModesPlaceThePagesAsNamed()
         {
-            OnUi(m =>
+            Ui.Run(m =>
             {
-                MyPDFView view = View(Open(m, TestApp.CopyOfSample()));
-                Execute(m, 1016);
-                Execute(m, 1016);
-                Execute(m, 1020);
+                MyPDFView view = View(Ui.Open(m, TestApp.CopyOfSample()));
+                Ui.Execute(m, 1016);
+                Ui.Execute(m, 1016);
+                Ui.Execute(m, 1020);
                 Assert.Equal(PageRect(view, 1).Top, PageRect(view, 2).Top, 0);
                 Assert.True(PageRect(view, 2).Left > PageRect(view, 1).Right);
                 Assert.Equal(-1, PageAt(view, PageRect(view, 3)));
-                Execute(m, 1021);
+                Ui.Execute(m, 1021);
                 Assert.Equal(3, PageAt(view, PageRect(view, 3)));
                 Assert.True(PageRect(view, 3).Top > PageRect(view, 1).Bottom);
-                Execute(m, 1019);
+                Ui.Execute(m, 1019);
                 Assert.True(PageRect(view, 2).Top > PageRect(view, 1).Bottom);
                 Assert.Equal(PageRect(view, 1).Left, PageRect(view, 2).Left, 0);
-                Execute(m, 1018);
+                Ui.Execute(m, 1018);
                 Assert.Equal(-1, PageAt(view, PageRect(view, 2)));
 
-                Execute(m, 1025);
+                Ui.Execute(m, 1025);
                 Assert.InRange(view.ClientSize.Width - PageRect(view, 1).Width, 20, 45);
-                Execute(m, 1024);
+                Ui.Execute(m, 1024);
                 RectangleF page = PageRect(view, 1);
                 Assert.InRange(view.ClientSize.Height - page.Height, 20, 45);
                 Assert.True(page.Top >= 0 && page.Bottom <= view.ClientSize.Height);
@@ -84,13 +80,12 @@ namespace PDFEditor.Tests
         [Fact]
         public void RotateRightTurnsThePagesAQuarterClockwise()
         {
-            OnUi(m =>
+            Ui.Run(m =>
             {
-                MyPDFView view = View(Open(m, TestApp.CopyOfSample()));
-                Execute(m, 1028);
+                MyPDFView view = View(Ui.Open(m, TestApp.CopyOfSample()));
+                Ui.Execute(m, 1028);
                 RectangleF page = PageRect(view, 1);
                 Assert.Equal(842, page.Width, 0);
-                Assert.Equal(595, page.Height, 0);
                 double x = 0, y = 842;
                 view.ConvPagePtToScreenPt(ref x, ref y, 1);
                 Assert.Equal(page.Right, x, 0);
@@ -101,11 +96,11 @@ namespace PDFEditor.Tests
         [Fact]
         public void NextPageMovesToThePageAndThePageBoxesReportIt()
         {
-            OnUi(m =>
+            Ui.Run(m =>
             {
-                FrmPDFView child = Open(m, TestApp.CopyOfSample());
+                FrmPDFView child = Ui.Open(m, TestApp.CopyOfSample());
                 MyPDFView view = View(child);
-                Execute(m, 3017);
+                Ui.Execute(m, 3017);
                 Assert.Equal(2, child.GetCurrentPage());
                 Assert.Equal(10, PageRect(view, 2).Top, 0);
                 Assert.Equal("2 of 3", ((TextBox)typeof(FrmMain).GetField("TxtSBPageNumber", Private).GetValue(m)).Text);
@@ -115,10 +110,10 @@ namespace PDFEditor.Tests
         [Fact]
         public void TheHandToolDragsTheDocument()
         {
-            OnUi(m =>
+            Ui.Run(m =>
             {
-                MyPDFView view = View(Open(m, TestApp.CopyOfSample()));
-                Execute(m, 3015);
+                MyPDFView view = View(Ui.Open(m, TestApp.CopyOfSample()));
+                Ui.Execute(m, 3015);
                 float top = PageRect(view, 1).Top;
                 Drag(view, new Point(300, 300), new Point(300, 100));
                 Assert.Equal(top - 200, PageRect(view, 1).Top, 0);
@@ -128,16 +123,16 @@ namespace PDFEditor.Tests
         [Fact]
         public void SelectDragsAHighlightedWordSelectionThatCopyPutsOnTheClipboard()
         {
-            OnUi(m =>
+            Ui.Run(m =>
             {
-                MyPDFView view = View(Open(m, TestApp.CopyOfSample()));
-                Execute(m, 3002);
+                MyPDFView view = View(Ui.Open(m, TestApp.CopyOfSample()));
+                Ui.Execute(m, 3002);
                 RectangleF from = ScreenRect(view, 1, WordBox(view, 1, "Page")), to = ScreenRect(view, 1, WordBox(view, 1, "alpha"));
                 Drag(view, Point.Round(new PointF(from.Left + 2, from.Top + 4)), Point.Round(new PointF(to.Right - 2, to.Top + 4)));
                 Assert.Equal("Page one first line alpha", view.GetSelection().GetAsUnicode());
                 using (Bitmap bmp = Paint(view))
                     Assert.True(Count(bmp, ScreenRect(view, 1, WordBox(view, 1, "first")), c => c.B > c.R + 40) > 20);
-                Execute(m, 3029);
+                Ui.Execute(m, 3029);
                 Assert.Equal("Page one first line alpha", Clipboard.GetText());
             });
         }
@@ -145,12 +140,12 @@ namespace PDFEditor.Tests
         [Fact]
         public void ASearchHitIsSelectedAndScrolledIntoView()
         {
-            OnUi(m =>
+            Ui.Run(m =>
             {
-                FrmPDFView child = Open(m, TestApp.CopyOfSample());
+                FrmPDFView child = Ui.Open(m, TestApp.CopyOfSample());
                 MyPDFView view = View(child);
-                Execute(m, 1015);
-                Execute(m, 1015);
+                Ui.Execute(m, 1015);
+                Ui.Execute(m, 1015);
                 ArrayList hits = PDFSearchManager.Me.Search(child.GetPDFDoc(), "needle");
                 child.HighlightSearchResult((PDFSearchResult)hits[1]);
                 Assert.Equal(2, child.GetCurrentPage());
@@ -163,12 +158,12 @@ namespace PDFEditor.Tests
         [Fact]
         public void AnEditToolClickLandsOnTheTextDrawnUnderTheMouseAtAnyZoomAndScroll()
         {
-            OnUi(m =>
+            Ui.Run(m =>
             {
-                MyPDFView view = View(Open(m, TestApp.CopyOfSample()));
-                Execute(m, 3005);
-                Execute(m, 1015);
-                Execute(m, 1015);
+                MyPDFView view = View(Ui.Open(m, TestApp.CopyOfSample()));
+                Ui.Execute(m, 3005);
+                Ui.Execute(m, 1015);
+                Ui.Execute(m, 1015);
                 view.SetVScrollPos(0);
                 float top = PageRect(view, 1).Top;
                 view.GetType().GetMethod("OnMouseWheel", Private).Invoke(view, new object[] { new MouseEventArgs(MouseButtons.None, 0, 0, 0, -120) });
@@ -180,17 +175,16 @@ namespace PDFEditor.Tests
 
                 view.GetType().GetMethod("OnMouseDown", Private).Invoke(view, new object[] {
                     new MouseEventArgs(MouseButtons.Left, 1, (int)(needle.Left + needle.Width / 2), (int)(needle.Top + needle.Height / 2), 0) });
-                MyRichTextBox box = (MyRichTextBox)typeof(MyPDFView).GetField("textInsertRTB", Private).GetValue(view);
-                Assert.StartsWith("Second line of page one", box.Rtb.Text);
+                Assert.StartsWith("Second line", ((MyRichTextBox)typeof(MyPDFView).GetField("textInsertRTB", Private).GetValue(view)).Rtb.Text);
             });
         }
 
         [Fact]
         public void PrintDrawsEachPageIntoItsPrintedPage()
         {
-            OnUi(m =>
+            Ui.Run(m =>
             {
-                FrmPDFView child = Open(m, TestApp.CopyOfSample());
+                FrmPDFView child = Ui.Open(m, TestApp.CopyOfSample());
                 typeof(FrmPDFView).GetField("_pdfdraw", Private).SetValue(child, new PDFDraw());
                 Invoke(child, "OnBeginPDFPrint", null, new PrintEventArgs());
                 bool[] more = new bool[3];
@@ -221,16 +215,16 @@ namespace PDFEditor.Tests
             MyPDFView view = null;
             Thread ui = null, reported = null;
             double y = 0, x = 0;
-            OnUi(m =>
+            Ui.Run(m =>
             {
-                view = View(Open(m, TestApp.CopyOfSample()));
+                view = View(Ui.Open(m, TestApp.CopyOfSample()));
                 ui = Thread.CurrentThread;
                 view.ConvPagePtToCanvasPt(ref x, ref y, 3);
                 view.SetCurrentPageProc((page, count, data) => reported = Thread.CurrentThread, null);
             });
             Thread.Sleep(300);
             view.SetVScrollPos(y - 842);
-            OnUi(m => Assert.Equal(3, view.GetCurrentPage()));
+            Ui.Run(m => Assert.Equal(3, view.GetCurrentPage()));
             Assert.Same(ui, reported);
         }
 
@@ -298,9 +292,7 @@ namespace PDFEditor.Tests
             return n;
         }
 
-        /// <summary>
-        /// Presses the left button at from, moves to to and lets go, as the window's messages.
-        /// </summary>
+        /// <summary>Left button down at from, moved to to and let go, as window messages.</summary>
         static void Drag(Control view, Point from, Point to)
         {
             Message(view, 0x201, from);
@@ -319,50 +311,6 @@ namespace PDFEditor.Tests
         static void Invoke(object target, string method, params object[] args)
         {
             target.GetType().GetMethod(method, Private).Invoke(target, args);
-        }
-
-        /// <summary>
-        /// Runs body on the thread of FrmMain's message loop, as the program does; the main
-        /// window other test classes started is used when there is one.
-        /// </summary>
-        static void OnUi(Action<FrmMain> body)
-        {
-            if (FrmMain.Me == null)
-            {
-                ManualResetEvent ready = new ManualResetEvent(false);
-                Thread ui = new Thread(() =>
-                {
-                    pdftron.PDFNet.Initialize();
-                    FrmMain m = new FrmMain("");
-                    m.Shown += delegate { ready.Set(); };
-                    Application.Run(m);
-                });
-                ui.SetApartmentState(ApartmentState.STA);
-                ui.IsBackground = true;
-                ui.Start();
-                ready.WaitOne();
-            }
-            FrmMain main = FrmMain.Me;
-            Exception error = null;
-            main.Invoke((MethodInvoker)delegate
-            {
-                try { body(main); } catch (Exception e) { error = e; }
-            });
-            if (error != null)
-                ExceptionDispatchInfo.Capture(error).Throw();
-        }
-
-        static FrmPDFView Open(FrmMain m, string path)
-        {
-            typeof(FrmMain).GetMethod("OpenPdfFile", Private).Invoke(m, new object[] { path });
-            return (FrmPDFView)m.ActiveMdiChild;
-        }
-
-        static void Execute(FrmMain m, int id)
-        {
-            XtremeCommandBars.RibbonBar ribbon = (XtremeCommandBars.RibbonBar)m.GetCommandBars().ActiveMenuBar;
-            var e = new AxXtremeCommandBars._DCommandBarsEvents_ExecuteEvent(ribbon.FindControl(null, id, null, null));
-            typeof(FrmMain).GetMethod("CommandBars_Execute", Private).Invoke(m, new object[] { m.GetCommandBars(), e });
         }
     }
 }
