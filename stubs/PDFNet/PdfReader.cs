@@ -13,6 +13,7 @@ using pdftron.Common;
 using pdftron.SDF;
 using UglyToad.PdfPig;
 using UglyToad.PdfPig.Content;
+using UglyToad.PdfPig.Core;
 using UglyToad.PdfPig.Tokens;
 
 namespace pdftron.PDF
@@ -63,7 +64,8 @@ namespace pdftron.PDF
 				if (image == null) continue;
 				Element e = new Element(Element.Type.e_image, new GState());
 				e.image = image;
-				e.tm = new Matrix2D(img.Bounds.Width, 0, 0, img.Bounds.Height, img.Bounds.Left, img.Bounds.Bottom);
+				PdfPoint a = ToUser(page, img.Bounds.BottomLeft), b = ToUser(page, img.Bounds.TopRight);
+				e.tm = new Matrix2D(Math.Abs(b.X - a.X), 0, 0, Math.Abs(b.Y - a.Y), Math.Min(a.X, b.X), Math.Min(a.Y, b.Y));
 				page.elements.Add(e);
 			}
 
@@ -72,13 +74,14 @@ namespace pdftron.PDF
 			string runFont = null;
 			foreach (Letter l in p.Letters)
 			{
-				if (l.TextOrientation != TextOrientation.Horizontal || string.IsNullOrEmpty(l.Value)) continue;
 				double size = Math.Round(l.PointSize, 2);
+				PdfPoint start = ToUser(page, l.StartBaseLine), end = ToUser(page, l.EndBaseLine);
+				if (end.X < start.X || Math.Abs(end.Y - start.Y) > 0.01 * size || string.IsNullOrEmpty(l.Value)) continue;
 				var rgb = Rgb(l);
-				double gap = l.StartBaseLine.X - endX;
+				double gap = start.X - endX;
 				bool same = run != null && l.FontName == runFont && run.gs.fontSize == size
 					&& run.gs.fill.c[0] == rgb.r && run.gs.fill.c[1] == rgb.g && run.gs.fill.c[2] == rgb.b
-					&& Math.Abs(l.StartBaseLine.Y - run.tm.m_v) < 0.01 * size && gap > -0.2 * size && gap < 0.2 * size;
+					&& Math.Abs(start.Y - run.tm.m_v) < 0.01 * size && gap > -0.2 * size && gap < 0.2 * size;
 				if (!same)
 				{
 					Finish(page, run, startX, endX);
@@ -88,12 +91,12 @@ namespace pdftron.PDF
 					run = new Element(Element.Type.e_text, new GState());
 					run.gs.SetFont(font, size);
 					run.gs.fill = new ColorPt(rgb.r, rgb.g, rgb.b);
-					run.tm = new Matrix2D(1, 0, 0, 1, l.StartBaseLine.X, l.StartBaseLine.Y);
+					run.tm = new Matrix2D(1, 0, 0, 1, start.X, start.Y);
 					runFont = l.FontName;
-					startX = l.StartBaseLine.X;
+					startX = start.X;
 				}
 				run.text += l.Value;
-				endX = l.EndBaseLine.X;
+				endX = end.X;
 			}
 			Finish(page, run, startX, endX);
 
@@ -160,7 +163,22 @@ namespace pdftron.PDF
 			page.elements.Add(run);
 		}
 
-		static Rect ToRect(UglyToad.PdfPig.Core.PdfRectangle r)
+		/// <summary>PdfPig gives positions as the page is shown: turned by its rotation, with the
+		/// crop box's corner at 0,0. This undoes both.</summary>
+		static PdfPoint ToUser(Page page, PdfPoint p)
+		{
+			Rect c = page.GetCropBox();
+			double w = c.x2 - c.x1, h = c.y2 - c.y1, u = p.X, v = p.Y;
+			switch (page.rotation)
+			{
+				case Page.Rotate.e_90: u = w - p.Y; v = p.X; break;
+				case Page.Rotate.e_180: u = w - p.X; v = h - p.Y; break;
+				case Page.Rotate.e_270: u = p.Y; v = h - p.X; break;
+			}
+			return new PdfPoint(u + c.x1, v + c.y1);
+		}
+
+		static Rect ToRect(PdfRectangle r)
 		{
 			return new Rect(r.Left, r.Bottom, r.Right, r.Top);
 		}

@@ -108,6 +108,24 @@ namespace PDFEditor.Tests
         }
 
         [Fact]
+        public void ARotatedPageKeepsItsTextAndImageWhereTheyStandAfterSaveAndReopen()
+        {
+            OnUi(m =>
+            {
+                FrmPDFView child = Open(m, TestApp.CopyOfSample());
+                child.GetPDFDoc().GetPage(1).SetRotation(Page.Rotate.e_90);
+
+                PDFDoc saved = SaveAndReopen(child);
+                Assert.Equal(Page.Rotate.e_90, saved.GetPage(1).GetRotation());
+                PDFLineInfo line = Line("GetLineInfoForLineMovement", saved.GetPage(1), 200, 777);
+                Assert.Equal(Needle, line.LineText);
+                Assert.InRange(line.LineRect.x1, 56, 57.5);
+                PDFImageInfo image = (PDFImageInfo)Assert.Single(PDFImageManager.Me.GetAllImagesInfo(saved));
+                Assert.InRange(image.ImageRect.y1, 727, 728.5);
+            });
+        }
+
+        [Fact]
         public void AMovedAndAnInsertedImageAreThereAfterSaveAndReopen()
         {
             OnUi(m =>
