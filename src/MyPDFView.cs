@@ -154,7 +154,7 @@ namespace PDFEditor
 					selLength = 0;
 					// With no selection a space is appended so there is a character to carry the
 					// new size for UpdateHeight to measure. It is removed again below.
-					textInsertRTB.Rtb.Text = textInsertRTB.Rtb.Text + " ";
+					textInsertRTB.Rtb.AppendText(" ");
 					textInsertRTB.Rtb.Select(startINdex, 1);
 				}else
 				{
@@ -165,7 +165,10 @@ namespace PDFEditor
 				textInsertRTB.UpdateHeight();
 				// Only the temporary space is removed; with a real selection the text is kept.
 				if ( selLength == 0 )
-					textInsertRTB.Rtb.Text = textInsertRTB.Rtb.Text.Substring(0, textInsertRTB.Rtb.Text.Length - 1);
+				{
+					textInsertRTB.Rtb.Select(startINdex, 1);
+					textInsertRTB.Rtb.SelectedText = "";
+				}
 				// The saved range is reselected and the size applied again so it holds on that
 				// range after UpdateHeight. With no selection this is the caret at the end, so new
 				// typing gets the size.

@@ -5,9 +5,9 @@ using System.Windows.Forms;
 namespace PDFEditor
 {
 	/// <summary>
-	/// The box MyPDFView types text into: a bordered control holding the RichTextBox Rtb. The
-	/// keys pressed in Rtb are raised as this control's KeyDown, so the view can commit on Enter
-	/// and cancel on Escape.
+	/// The box MyPDFView types text into: a bordered control holding the RichTextBox Rtb, as tall
+	/// as its text. The keys pressed in Rtb are raised as this control's KeyDown, so the view can
+	/// commit on Enter and cancel on Escape.
 	/// </summary>
 	public class MyRichTextBox : UserControl
 	{
@@ -31,6 +31,7 @@ namespace PDFEditor
 			this.Rtb.ScrollBars = System.Windows.Forms.RichTextBoxScrollBars.None;
 			this.Rtb.WordWrap = false;
 			this.Rtb.KeyDown += new System.Windows.Forms.KeyEventHandler(this.Rtb_KeyDown);
+			this.Rtb.TextChanged += new System.EventHandler(this.Rtb_TextChanged);
 			// 
 			// MyRichTextBox
 			// 
@@ -77,6 +78,14 @@ namespace PDFEditor
 		private void Rtb_KeyDown(object sender, KeyEventArgs e)
 		{
 			OnKeyDown(e);
+		}
+
+		/// <summary>
+		/// Text typed in a larger font grows the box with it.
+		/// </summary>
+		private void Rtb_TextChanged(object sender, EventArgs e)
+		{
+			UpdateHeight();
 		}
 	}
 }

@@ -23,7 +23,7 @@ namespace PDFEditor.Tests
         static Exception failure;
 
         [Fact]
-        public void TextInsertWritesTheTypedTextOnEnterInTheFontGroupsStyleAndEscapeDropsIt()
+        public void TextInsertWritesTheTypedTextOnEnterInTheFontGroupsBoldAndSizeAndEscapeDropsIt()
         {
             OnUi(m =>
             {
@@ -32,6 +32,8 @@ namespace PDFEditor.Tests
                 Execute(m, 3004);
                 Mouse(view, "OnMouseDown", 1, 100, 400);
                 Execute(m, 3024);
+                ((XtremeCommandBars.CommandBarComboBox)Ribbon(m).FindControl(null, 3023, null, null)).Text = "20";
+                Execute(m, 3023);
                 Box(view).Rtb.SelectedText = "Inserted";
                 Key(Box(view).Rtb, Keys.Enter);
                 Mouse(view, "OnMouseDown", 1, 100, 300);
@@ -40,6 +42,7 @@ namespace PDFEditor.Tests
                 Assert.Null(Box(view));
                 TextExtractor.Word word = Words(child.GetPDFDoc().GetPage(1)).Single(w => w.GetString() == "Inserted");
                 Assert.Equal(700, word.GetStyle().GetWeight());
+                Assert.Equal(28, word.GetStyle().GetFontSize(), 0);
                 Assert.InRange(word.GetBBox().y1, 370, 400);
                 Assert.DoesNotContain(Words(child.GetPDFDoc().GetPage(1)), w => w.GetString() == "Dropped");
             });
@@ -190,6 +193,11 @@ namespace PDFEditor.Tests
             });
         }
 
+        static XtremeCommandBars.RibbonBar Ribbon(FrmMain m)
+        {
+            return (XtremeCommandBars.RibbonBar)m.GetCommandBars().ActiveMenuBar;
+        }
+
         static MyPDFView View(FrmPDFView child)
         {
             return (MyPDFView)typeof(FrmPDFView).GetField("_pdfview", Private).GetValue(child);
@@ -300,8 +308,7 @@ namespace PDFEditor.Tests
         static void Execute(FrmMain m, int id)
         {
             failure = null;
-            XtremeCommandBars.RibbonBar ribbon = (XtremeCommandBars.RibbonBar)m.GetCommandBars().ActiveMenuBar;
-            var e = new AxXtremeCommandBars._DCommandBarsEvents_ExecuteEvent(ribbon.FindControl(null, id, null, null));
+            var e = new AxXtremeCommandBars._DCommandBarsEvents_ExecuteEvent(Ribbon(m).FindControl(null, id, null, null));
             typeof(FrmMain).GetMethod("CommandBars_Execute", Private).Invoke(m, new object[] { m.GetCommandBars(), e });
             if (failure != null)
                 ExceptionDispatchInfo.Capture(failure).Throw();
