@@ -2,8 +2,6 @@ using System;
 using System.Drawing;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.ExceptionServices;
-using System.Threading;
 using System.Windows.Forms;
 using pdftron.PDF;
 using Xunit;
@@ -20,20 +18,19 @@ namespace PDFEditor.Tests
     {
         const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
         const string Watermark = "Made with an unregistered copy of ";
-        static Exception failure;
 
         [Fact]
         public void TextInsertWritesTheTypedTextOnEnterInTheFontGroupsBoldAndSizeAndEscapeDropsIt()
         {
-            OnUi(m =>
+            Ui.Run(m =>
             {
-                FrmPDFView child = Open(m, TestApp.CopyOfSample());
+                FrmPDFView child = Ui.Open(m, TestApp.CopyOfSample());
                 MyPDFView view = View(child);
-                Execute(m, 3004);
+                Ui.Execute(m, 3004);
                 Mouse(view, "OnMouseDown", 1, 100, 400);
-                Execute(m, 3024);
+                Ui.Execute(m, 3024);
                 ((XtremeCommandBars.CommandBarComboBox)Ribbon(m).FindControl(null, 3023, null, null)).Text = "20";
-                Execute(m, 3023);
+                Ui.Execute(m, 3023);
                 Box(view).Rtb.SelectedText = "Inserted";
                 Key(Box(view).Rtb, Keys.Enter);
                 Mouse(view, "OnMouseDown", 1, 100, 300);
@@ -51,12 +48,12 @@ namespace PDFEditor.Tests
         [Fact]
         public void TextEditOpensTheClickedLineAndWritesTheEditedLineBack()
         {
-            OnUi(m =>
+            Ui.Run(m =>
             {
-                FrmPDFView child = Open(m, TestApp.CopyOfSample());
+                FrmPDFView child = Ui.Open(m, TestApp.CopyOfSample());
                 MyPDFView view = View(child);
                 Rect line = FirstLine(child.GetPDFDoc().GetPage(1));
-                Execute(m, 3005);
+                Ui.Execute(m, 3005);
                 Mouse(view, "OnMouseDown", 1, line.x1 + 5, (line.y1 + line.y2) / 2);
                 RichTextBox rtb = Box(view).Rtb;
                 Assert.StartsWith("Page one", rtb.Text);
@@ -70,12 +67,12 @@ namespace PDFEditor.Tests
         [Fact]
         public void TextMoveDragsTheClickedLineAndCutRemovesItOntoTheClipboard()
         {
-            OnUi(m =>
+            Ui.Run(m =>
             {
-                FrmPDFView child = Open(m, TestApp.CopyOfSample());
+                FrmPDFView child = Ui.Open(m, TestApp.CopyOfSample());
                 MyPDFView view = View(child);
                 Rect line = FirstLine(child.GetPDFDoc().GetPage(1));
-                Execute(m, 3003);
+                Ui.Execute(m, 3003);
                 Mouse(view, "OnMouseDown", 1, line.x1 + 5, (line.y1 + line.y2) / 2);
                 DragablePanel panel = (DragablePanel)typeof(MyPDFView).GetField("textMoveDragablePanel", Private).GetValue(view);
                 Drag(panel, new Point(3, 3), new Point(3, 3 + (int)(100 * view.GetZoom())));
@@ -83,7 +80,7 @@ namespace PDFEditor.Tests
                 Assert.InRange(moved.y1, line.y1 - 102, line.y1 - 98);
 
                 Mouse(view, "OnMouseDown", 1, moved.x1 - 5, (moved.y1 + moved.y2) / 2);
-                Execute(m, 3028);
+                Ui.Execute(m, 3028);
                 Assert.StartsWith("Page one first line alpha", Clipboard.GetText());
                 Assert.DoesNotContain(Words(child.GetPDFDoc().GetPage(1)), w => w.GetString() == "alpha");
             });
@@ -92,13 +89,13 @@ namespace PDFEditor.Tests
         [Fact]
         public void ImageMoveResizePicksAnImageAndAClickElsewhereWritesItBackMovedAndResized()
         {
-            OnUi(m =>
+            Ui.Run(m =>
             {
-                FrmPDFView child = Open(m, TestApp.CopyOfSample());
+                FrmPDFView child = Ui.Open(m, TestApp.CopyOfSample());
                 MyPDFView view = View(child);
                 PDFDoc doc = child.GetPDFDoc();
                 // The sample's one image spans 56.7..101.7 x 727.7..757.7 on page 1.
-                Execute(m, 3007);
+                Ui.Execute(m, 3007);
                 double zoom = view.GetZoom();
                 Mouse(view, "OnMouseDown", 1, 80, 740);
                 DragablePanel panel = (DragablePanel)typeof(MyPDFView).GetField("imageDragablePanel", Private).GetValue(view);
@@ -116,9 +113,9 @@ namespace PDFEditor.Tests
         [Fact]
         public void TheRightClickMenusCopyAllReachesTheClipboardGroupsCopyAll()
         {
-            OnUi(m =>
+            Ui.Run(m =>
             {
-                Open(m, TestApp.CopyOfSample());
+                Ui.Open(m, TestApp.CopyOfSample());
                 // The menu MyPDFView.OnMouseUp builds on a right click.
                 XtremeCommandBars.CommandBar popup = m.GetCommandBars().Add("Popup", XtremeCommandBars.XTPBarPosition.xtpBarPopup);
                 XtremeCommandBars.CommandBarControl item = popup.Controls.Add(XtremeCommandBars.XTPControlType.xtpControlButton, (int)FrmBaseMDI.MenuIDs.XTP_ID_EDIT_COPY_ALL, "Copy All", -1, false);
@@ -132,12 +129,12 @@ namespace PDFEditor.Tests
         [Fact]
         public void ANewStickyNoteOpensItsWindowAndTheTypedTextIsSavedWithTheDocument()
         {
-            OnUi(m =>
+            Ui.Run(m =>
             {
                 string path = TestApp.CopyOfSample();
-                FrmPDFView child = Open(m, path);
+                FrmPDFView child = Ui.Open(m, path);
                 MyPDFView view = View(child);
-                Execute(m, 4004);
+                Ui.Execute(m, 4004);
                 Mouse(view, "OnMouseUp", 1, 300, 300);
                 FrmEditSticker note = Application.OpenForms.OfType<FrmEditSticker>().Single(f => f.Visible);
                 Get<TextBox>(note, "TxtContents").Text = "Call Bob";
@@ -151,16 +148,16 @@ namespace PDFEditor.Tests
         [Fact]
         public void HeaderFooterStampsTheHeaderWithTheChosenDateFormatOnTheChosenPages()
         {
-            OnUi(m =>
+            Ui.Run(m =>
             {
-                FrmPDFView child = Open(m, TestApp.CopyOfSample());
-                WhenShown<FrmHeaderFooter>(f =>
+                FrmPDFView child = Ui.Open(m, TestApp.CopyOfSample());
+                Ui.WhenShown<FrmHeaderFooter>(f =>
                 {
                     Call(f, "TxtH1_Enter", Get<TextBox>(f, "TxtH1"), EventArgs.Empty);
-                    WhenShown<FrmDateTimeOptions>(d => { Get<ComboBox>(d, "CmbDateFormat").SelectedItem = "yyyy-MM-dd"; Click(d, "BtnOK"); });
+                    Ui.WhenShown<FrmDateTimeOptions>(d => { Get<ComboBox>(d, "CmbDateFormat").SelectedItem = "yyyy-MM-dd"; Click(d, "BtnOK"); });
                     Call(f, "LnkDateTimeOptions_LinkClicked", null, null);
                     Call(f, "BtnInsertDate_Click", null, EventArgs.Empty);
-                    WhenShown<FrmPageOptions>(p =>
+                    Ui.WhenShown<FrmPageOptions>(p =>
                     {
                         Get<RadioButton>(p, "RBtnPageRange").Checked = true;
                         Get<TextBox>(p, "TxtPageRange").Text = "2-3";
@@ -169,7 +166,7 @@ namespace PDFEditor.Tests
                     Call(f, "LnkPageOptions_LinkClicked", null, null);
                     Click(f, "BtnOK");
                 });
-                Execute(m, 4005);
+                Ui.Execute(m, 4005);
                 string today = DateTime.Now.ToString("yyyy-MM-dd");
                 Assert.DoesNotContain(Words(child.GetPDFDoc().GetPage(1)), w => w.GetString() == today);
                 Assert.Contains(Words(child.GetPDFDoc().GetPage(2)), w => w.GetString() == today);
@@ -180,10 +177,10 @@ namespace PDFEditor.Tests
         [Fact]
         public void SavingAnUnregisteredCopyStampsTheWatermarkOncePerPage()
         {
-            OnUi(m =>
+            Ui.Run(m =>
             {
                 string path = TestApp.CopyOfSample();
-                FrmPDFView child = Open(m, path);
+                FrmPDFView child = Ui.Open(m, path);
                 Assert.False(RegistrationManager.Me.IsRegistered());
                 child.Save();
                 child.Save();
@@ -263,75 +260,6 @@ namespace PDFEditor.Tests
             TextExtractor txt = new TextExtractor();
             txt.Begin(page);
             return txt.GetFirstLine().GetBBox();
-        }
-
-        /// <summary>
-        /// Runs body on the thread of FrmMain's message loop, as the program does; the main
-        /// window other test classes started is used when there is one.
-        /// </summary>
-        static void OnUi(Action<FrmMain> body)
-        {
-            if (FrmMain.Me == null)
-            {
-                ManualResetEvent ready = new ManualResetEvent(false);
-                Thread ui = new Thread(() =>
-                {
-                    pdftron.PDFNet.Initialize();
-                    FrmMain m = new FrmMain("");
-                    m.Shown += delegate { ready.Set(); };
-                    Application.Run(m);
-                });
-                ui.SetApartmentState(ApartmentState.STA);
-                ui.IsBackground = true;
-                ui.Start();
-                ready.WaitOne();
-            }
-            FrmMain main = FrmMain.Me;
-            Exception error = null;
-            main.Invoke((MethodInvoker)delegate
-            {
-                try { body(main); } catch (Exception e) { error = e; }
-            });
-            if (error != null)
-                ExceptionDispatchInfo.Capture(error).Throw();
-        }
-
-        static FrmPDFView Open(FrmMain m, string path)
-        {
-            typeof(FrmMain).GetMethod("OpenPdfFile", Private).Invoke(m, new object[] { path });
-            return (FrmPDFView)m.ActiveMdiChild;
-        }
-
-        /// <summary>
-        /// Raises the ribbon command id; a failure inside a dialog's handler is thrown from here.
-        /// </summary>
-        static void Execute(FrmMain m, int id)
-        {
-            failure = null;
-            var e = new AxXtremeCommandBars._DCommandBarsEvents_ExecuteEvent(Ribbon(m).FindControl(null, id, null, null));
-            typeof(FrmMain).GetMethod("CommandBars_Execute", Private).Invoke(m, new object[] { m.GetCommandBars(), e });
-            if (failure != null)
-                ExceptionDispatchInfo.Capture(failure).Throw();
-        }
-
-        /// <summary>
-        /// Calls act with the first visible form of type T once the modal loop shows it.
-        /// </summary>
-        static void WhenShown<T>(Action<T> act) where T : Form
-        {
-            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
-            timer.Interval = 50;
-            timer.Tick += delegate
-            {
-                T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
-                if (form == null)
-                    return;
-                timer.Stop();
-                timer.Dispose();
-                try { act(form); }
-                catch (Exception e) { failure = e; form.Close(); }
-            };
-            timer.Start();
         }
 
         static object Call(object target, string method, params object[] args)
