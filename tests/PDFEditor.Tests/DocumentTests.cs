@@ -4,8 +4,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Reflection;
-using System.Runtime.ExceptionServices;
-using System.Threading;
 using System.Windows.Forms;
 using pdftron.PDF;
 using Xunit;
@@ -24,14 +22,13 @@ namespace PDFEditor.Tests
     {
         const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
         const string Needle = "Second line of page one with word needle";
-        static FrmMain main;
 
         [Fact]
         public void APdfFromAnotherProgramOpensWithItsPagesTextImagesAndNotes()
         {
-            OnUi(m =>
+            Ui.Run(m =>
             {
-                PDFDoc doc = Open(m, TestApp.CopyOfSample()).GetPDFDoc();
+                PDFDoc doc = Ui.Open(m, TestApp.CopyOfSample()).GetPDFDoc();
                 Assert.Equal(3, doc.GetPageCount());
                 PDFLineInfo line = Line("GetLineInfoForLineMovement", doc.GetPage(1), 200, 777);
                 Assert.Equal(Needle, line.LineText);
@@ -41,7 +38,7 @@ namespace PDFEditor.Tests
                 Assert.InRange(image.ImageRect.y1, 727, 728.5);
                 Assert.InRange(image.ImageRect.x2, 101, 102.5);
 
-                FrmPDFView child = Open(m, TestApp.Data("note.pdf"));
+                FrmPDFView child = Ui.Open(m, TestApp.Data("note.pdf"));
                 Assert.True(child.DocHasAnnot());
                 Assert.Equal("My note text", child.GetPDFDoc().GetPage(1).GetAnnot(0).GetTextContents());
             });
@@ -50,9 +47,9 @@ namespace PDFEditor.Tests
         [Fact]
         public void InsertedTextKeepsItsPlaceAndStyleAfterSaveAndReopen()
         {
-            OnUi(m =>
+            Ui.Run(m =>
             {
-                FrmPDFView child = Open(m, TestApp.CopyOfSample());
+                FrmPDFView child = Ui.Open(m, TestApp.CopyOfSample());
                 RichTextBox rtb = new RichTextBox();
                 rtb.Text = "Hello there";
                 rtb.SelectAll();
@@ -73,9 +70,9 @@ namespace PDFEditor.Tests
         [Fact]
         public void AMutedLineIsGoneAfterSaveAndReopen()
         {
-            OnUi(m =>
+            Ui.Run(m =>
             {
-                FrmPDFView child = Open(m, TestApp.CopyOfSample());
+                FrmPDFView child = Ui.Open(m, TestApp.CopyOfSample());
                 Page page = child.GetPDFDoc().GetPage(1);
                 PDFLineInfo line = Line("GetLineInfoForTextEditing", page, 60, 777);
                 Manager("PDFTextManager", "MuteElements", child.GetPDFDoc(), page, line.ElementNumbers);
@@ -90,9 +87,9 @@ namespace PDFEditor.Tests
         [Fact]
         public void AMovedLineStandsAtItsNewPlaceAfterSaveAndReopen()
         {
-            OnUi(m =>
+            Ui.Run(m =>
             {
-                FrmPDFView child = Open(m, TestApp.CopyOfSample());
+                FrmPDFView child = Ui.Open(m, TestApp.CopyOfSample());
                 Page page = child.GetPDFDoc().GetPage(1);
                 PDFLineInfo line = Line("GetLineInfoForLineMovement", page, 60, 777);
                 Call(View(child), "MoveText", page, line, 200.0, 300.0, false);
@@ -110,9 +107,9 @@ namespace PDFEditor.Tests
         [Fact]
         public void ARotatedPageKeepsItsTextAndImageWhereTheyStandAfterSaveAndReopen()
         {
-            OnUi(m =>
+            Ui.Run(m =>
             {
-                FrmPDFView child = Open(m, TestApp.CopyOfSample());
+                FrmPDFView child = Ui.Open(m, TestApp.CopyOfSample());
                 child.GetPDFDoc().GetPage(1).SetRotation(Page.Rotate.e_90);
 
                 PDFDoc saved = SaveAndReopen(child);
@@ -128,9 +125,9 @@ namespace PDFEditor.Tests
         [Fact]
         public void AMovedAndAnInsertedImageAreThereAfterSaveAndReopen()
         {
-            OnUi(m =>
+            Ui.Run(m =>
             {
-                FrmPDFView child = Open(m, TestApp.CopyOfSample());
+                FrmPDFView child = Ui.Open(m, TestApp.CopyOfSample());
                 MyPDFView view = View(child);
                 PDFImageInfo image = (PDFImageInfo)PDFImageManager.Me.GetAllImagesInfo(child.GetPDFDoc())[0];
                 Call(view, "DeleteElement", 1, image.ImageElementNumber);
@@ -151,9 +148,9 @@ namespace PDFEditor.Tests
         [Fact]
         public void HeaderAndFooterStandOnEveryPageAfterSaveAndReopen()
         {
-            OnUi(m =>
+            Ui.Run(m =>
             {
-                FrmPDFView child = Open(m, TestApp.CopyOfSample());
+                FrmPDFView child = Ui.Open(m, TestApp.CopyOfSample());
                 HeaderFooterInfo info = new HeaderFooterInfo();
                 info.H1 = info.H3 = info.F2 = info.F3 = "";
                 info.H2 = "{Page 1 of n}";
@@ -182,9 +179,9 @@ namespace PDFEditor.Tests
         [Fact]
         public void NotesAddedAndRemovedAreSoAfterSaveAndReopen()
         {
-            OnUi(m =>
+            Ui.Run(m =>
             {
-                FrmPDFView child = Open(m, TestApp.CopyOfSample());
+                FrmPDFView child = Ui.Open(m, TestApp.CopyOfSample());
                 MyPDFView view = View(child);
                 MethodInfo add = typeof(MyPDFView).GetMethod("AddAnnot", Private, null, new[] { typeof(int), typeof(double), typeof(double), typeof(string), typeof(DateTime) }, null);
                 add.Invoke(view, new object[] { 1, 100.0, 500.0, "kept note", new DateTime(2024, 5, 6, 7, 8, 9) });
@@ -205,7 +202,7 @@ namespace PDFEditor.Tests
         [Fact]
         public void AFileThatIsNotAPdfOpensAsAnImageOrNotAtAll()
         {
-            OnUi(m =>
+            Ui.Run(m =>
             {
                 string text = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".pdf");
                 File.WriteAllText(text, "not a pdf");
@@ -214,7 +211,7 @@ namespace PDFEditor.Tests
 
                 string png = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".png");
                 using (Bitmap bmp = new Bitmap(100, 50)) bmp.Save(png, ImageFormat.Png);
-                PDFDoc doc = SaveAndReopen(Open(m, png));
+                PDFDoc doc = SaveAndReopen(Ui.Open(m, png));
                 Assert.Equal(1, doc.GetPageCount());
                 PDFImageInfo image = (PDFImageInfo)Assert.Single(PDFImageManager.Me.GetAllImagesInfo(doc));
                 Assert.Equal(new[] { 0.0, 0, 612, 306 }, new[] { image.ImageRect.x1, image.ImageRect.y1, image.ImageRect.x2, image.ImageRect.y2 });
@@ -235,8 +232,7 @@ namespace PDFEditor.Tests
         static object Manager(string type, string method, params object[] args)
         {
             Type t = typeof(FrmMain).Assembly.GetType("PDFEditor." + type);
-            try { return t.GetMethod(method).Invoke(t.GetField("Me").GetValue(null), args); }
-            catch (TargetInvocationException e) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); throw; }
+            return t.GetMethod(method).Invoke(t.GetField("Me").GetValue(null), args);
         }
 
         static PDFLineInfo Line(string method, Page page, double x, double y)
@@ -251,45 +247,7 @@ namespace PDFEditor.Tests
 
         static void Call(object target, string method, params object[] args)
         {
-            try { target.GetType().GetMethod(method, Private).Invoke(target, args); }
-            catch (TargetInvocationException e) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
-        }
-
-        static FrmPDFView Open(FrmMain m, string path)
-        {
-            typeof(FrmMain).GetMethod("OpenPdfFile", Private).Invoke(m, new object[] { path });
-            return (FrmPDFView)m.ActiveMdiChild;
-        }
-
-        /// <summary>
-        /// Runs body on the thread where FrmMain runs its message loop, as the program does.
-        /// </summary>
-        static void OnUi(Action<FrmMain> body)
-        {
-            if (main == null)
-            {
-                ManualResetEvent ready = new ManualResetEvent(false);
-                Thread ui = new Thread(() =>
-                {
-                    pdftron.PDFNet.Initialize();
-                    FrmMain m = new FrmMain("");
-                    m.Shown += delegate { ready.Set(); };
-                    Application.Run(m);
-                });
-                ui.SetApartmentState(ApartmentState.STA);
-                ui.IsBackground = true;
-                ui.Start();
-                ready.WaitOne();
-                main = FrmMain.Me;
-            }
-            Exception error = null;
-            main.Invoke((MethodInvoker)delegate
-            {
-                FrmMain.Me = main;
-                try { body(main); } catch (Exception e) { error = e; }
-            });
-            if (error != null)
-                ExceptionDispatchInfo.Capture(error).Throw();
+            target.GetType().GetMethod(method, Private).Invoke(target, args);
         }
     }
 }
