@@ -269,7 +269,7 @@ namespace pdftron.PDF
 			string[] families = { "Times New Roman", "Arial", "Courier New" };
 			if (t >= 12) return Default;
 			int kind = t / 4, style = t % 4;
-			return new Font(families[kind == 0 ? 0 : kind == 1 ? 1 : 2], style == 1 || style == 3, style >= 2);
+			return new Font(families[kind], style == 1 || style == 3, style >= 2);
 		}
 
 		public static Font CreateTrueTypeFont(PDFDoc doc, System.Drawing.Font font, bool embed, bool subset)
@@ -402,7 +402,7 @@ namespace pdftron.PDF
 		/// <summary>The Unicode character the WinAnsi byte for c stands for ('?' when c has none).</summary>
 		internal static char Map(char c)
 		{
-			return Encode(c) == (byte)'?' && c != '?' ? '?' : c;
+			return Encode(c) == (byte)'?' ? '?' : c;
 		}
 
 		internal static byte Encode(char c)
