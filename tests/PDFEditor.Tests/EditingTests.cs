@@ -14,6 +14,7 @@ namespace PDFEditor.Tests
     /// MyPDFView's mouse and key handlers) on a copy of the three-page sample whose pages start
     /// with "Page one", "Page two", "Page three".
     /// </summary>
+    [Collection("UI")]
     public class EditingTests
     {
         const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
@@ -138,6 +139,7 @@ namespace PDFEditor.Tests
                 Mouse(view, "OnMouseUp", 1, 300, 300);
                 FrmEditSticker note = Application.OpenForms.OfType<FrmEditSticker>().Single(f => f.Visible);
                 Get<TextBox>(note, "TxtContents").Text = "Call Bob";
+                note.Close();
                 child.Save();
                 Annot annot = new PDFDoc(path).GetPage(1).GetAnnot(0);
                 Assert.Equal("Call Bob", annot.GetTextContents());
