@@ -66,8 +66,7 @@ namespace pdftron.PDF
 		double canvasW, canvasH;
 		double hpos, vpos;   // canvas point at the view's top-left
 		double viewW, viewH; // client size less the scroll bars
-		VScrollBar vbar = new VScrollBar();
-		HScrollBar hbar = new HScrollBar();
+		Bar vbar = new Bar(true), hbar = new Bar(false);
 
 		List<Word>[] words = new List<Word>[0];
 		List<Word> selection = new List<Word>();
@@ -83,11 +82,8 @@ namespace pdftron.PDF
 		{
 			SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.UserPaint | ControlStyles.OptimizedDoubleBuffer
 				| ControlStyles.ResizeRedraw | ControlStyles.Selectable, true);
-			vbar.Visible = false;
-			hbar.Visible = false;
-			vbar.SmallChange = hbar.SmallChange = 20;
-			vbar.Scroll += new ScrollEventHandler(OnVBarScroll);
-			hbar.Scroll += new ScrollEventHandler(OnHBarScroll);
+			vbar.Scrolled += delegate(double pos) { vpos = pos; Scrolled(); };
+			hbar.Scrolled += delegate(double pos) { hpos = pos; Scrolled(); };
 			Controls.Add(vbar);
 			Controls.Add(hbar);
 		}
@@ -186,6 +182,8 @@ namespace pdftron.PDF
 
 		public void SetPagePresentationMode(PagePresentationMode mode)
 		{
+			if (this.mode == mode)
+				return;
 			this.mode = mode;
 			Relayout();
 			ScrollToRowTop();
@@ -350,12 +348,12 @@ namespace pdftron.PDF
 			if (needV)
 			{
 				vbar.SetBounds(client.Width - vbar.Width, 0, vbar.Width, (int)viewH);
-				SetBar(vbar, top, bottom, viewH, vpos);
+				vbar.Set(top, bottom, viewH, vpos);
 			}
 			if (needH)
 			{
 				hbar.SetBounds(0, client.Height - hbar.Height, (int)viewW, hbar.Height);
-				SetBar(hbar, 0, canvasW, viewW, hpos);
+				hbar.Set(0, canvasW, viewW, hpos);
 			}
 			Invalidate();
 		}
@@ -368,14 +366,6 @@ namespace pdftron.PDF
 			return Math.Max(start, Math.Min(pos, end - view));
 		}
 
-		static void SetBar(ScrollBar bar, double start, double end, double view, double pos)
-		{
-			bar.Minimum = (int)start;
-			bar.Maximum = Math.Max((int)start, (int)Math.Ceiling(end) - 1);
-			bar.LargeChange = Math.Max(1, (int)view);
-			bar.Value = Math.Max(bar.Minimum, Math.Min((int)pos, bar.Maximum));
-		}
-
 		protected override void OnResize(EventArgs e)
 		{
 			base.OnResize(e);
@@ -383,18 +373,6 @@ namespace pdftron.PDF
 		}
 
 		// ---------------------------------------------------------------- scrolling
-
-		void OnVBarScroll(object sender, ScrollEventArgs e)
-		{
-			vpos = e.NewValue;
-			Scrolled();
-		}
-
-		void OnHBarScroll(object sender, ScrollEventArgs e)
-		{
-			hpos = e.NewValue;
-			Scrolled();
-		}
 
 		// In the continuous modes the current page is the one a quarter down the view.
 		void Scrolled()
@@ -816,6 +794,77 @@ namespace pdftron.PDF
 			text.Append(line);
 			html.Append("<p>").Append(System.Net.WebUtility.HtmlEncode(line.ToString())).Append("</p>\r\n");
 			line.Length = 0;
+		}
+	}
+
+	// A plain scroll bar over a range of canvas pixels: a track with a thumb to drag; a click
+	// beside the thumb moves a page. It repaints by invalidating only: Mono's ScrollBar moves its
+	// thumb with ScrollWindow, which waits on the X connection for an event that another UI
+	// thread may take.
+	class Bar : Control
+	{
+		readonly bool vertical;
+		double start, end, view, pos;
+		double grab = -1; // where on the thumb a drag holds it
+		public event Action<double> Scrolled;
+
+		public Bar(bool vertical)
+		{
+			this.vertical = vertical;
+			Visible = false;
+			if (vertical)
+				Width = SystemInformation.VerticalScrollBarWidth;
+			else
+				Height = SystemInformation.HorizontalScrollBarHeight;
+		}
+
+		public void Set(double start, double end, double view, double pos)
+		{
+			this.start = start;
+			this.end = end;
+			this.view = view;
+			this.pos = pos;
+			Invalidate();
+		}
+
+		int Length { get { return vertical ? Height : Width; } }
+
+		void Thumb(out double at, out double size)
+		{
+			size = Math.Max(16, Length * view / (end - start));
+			at = (Length - size) * (pos - start) / Math.Max(1, end - start - view);
+		}
+
+		protected override void OnPaint(PaintEventArgs e)
+		{
+			double at, size;
+			Thumb(out at, out size);
+			e.Graphics.FillRectangle(SystemBrushes.ControlDark, ClientRectangle);
+			ControlPaint.DrawButton(e.Graphics, vertical ? new Rectangle(0, (int)at, Width, (int)size) : new Rectangle((int)at, 0, (int)size, Height), ButtonState.Normal);
+		}
+
+		protected override void OnMouseDown(MouseEventArgs e)
+		{
+			double p = vertical ? e.Y : e.X, at, size;
+			Thumb(out at, out size);
+			if (p >= at && p < at + size)
+				grab = p - at;
+			else if (Scrolled != null)
+				Scrolled(pos + (p < at ? -view : view));
+		}
+
+		protected override void OnMouseMove(MouseEventArgs e)
+		{
+			if (grab < 0 || Scrolled == null)
+				return;
+			double at, size;
+			Thumb(out at, out size);
+			Scrolled(start + ((vertical ? e.Y : e.X) - grab) * (end - start - view) / Math.Max(1, Length - size));
+		}
+
+		protected override void OnMouseUp(MouseEventArgs e)
+		{
+			grab = -1;
 		}
 	}
 }
