@@ -54,7 +54,8 @@ namespace PDFEditor
 			if( disposing )
 			{
 				_pdfview.Close();
-				_pdfdoc.Close();
+				if (_pdfdoc != null)
+					_pdfdoc.Close();
 				if (components != null) 
 				{
 					components.Dispose();
