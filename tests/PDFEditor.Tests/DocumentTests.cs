@@ -18,6 +18,7 @@ namespace PDFEditor.Tests
     /// word needle" (x from 56.8, y 771.8 to 782.6) and a 60x40 image at 56.7,727.7-101.7,757.7;
     /// note.pdf (LibreOffice) has one sticky note, "My note text".
     /// </summary>
+    [Collection("UI")]
     public class DocumentTests
     {
         const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;

@@ -13,6 +13,7 @@ namespace PDFEditor.Tests
     /// Registration, trial expiry, About and the user guide, run through FrmMain. No key can be
     /// made here, so the copy stays unregistered throughout.
     /// </summary>
+    [Collection("UI")]
     public class RegistrationTests
     {
         const string Key = @"Software\Classic PDF Editor";

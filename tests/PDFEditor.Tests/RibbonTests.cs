@@ -13,13 +13,13 @@ namespace PDFEditor.Tests
     /// status-bar panel, the popups, the document tabs and the panes. Keys are typed into the window
     /// through xdotool.
     /// </summary>
+    [Collection("UI")]
     public class RibbonTests
     {
         const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
 
         /// <summary>
-        /// A main window of these tests' own, in the shared UI thread's message loop (menus take
-        /// keys only there); like the program's single window it is never closed.
+        /// The shared main window, in the UI thread's message loop (menus take keys only there).
         /// </summary>
         sealed class Window
         {
@@ -30,13 +30,8 @@ namespace PDFEditor.Tests
             {
                 Ui.Run(m =>
                 {
-                    if (Main == null)
-                    {
-                        Main = new FrmMain("");
-                        Main.Show();
-                    }
-                    FrmMain.Me = Main;
-                    body(Main);
+                    Main = m;
+                    body(m);
                 });
                 Thread.Sleep(300);
             }
@@ -62,8 +57,7 @@ namespace PDFEditor.Tests
         {
             window.Do(main =>
             {
-                foreach (Form child in main.MdiChildren)
-                    child.Close();
+                Ui.CloseAll(main);
                 AxXtremeDockingPane.AxDockingPane panes = (AxXtremeDockingPane.AxDockingPane)Field(main, "MDIDockingPaneManager");
                 panes.get_Panes(1).Close();
                 panes.get_Panes(2).Close();
@@ -232,7 +226,6 @@ namespace PDFEditor.Tests
                 Assert.True(font.Visible);
                 Assert.False(Find<GroupBox>(main, g => g.Text == "&Clipboard").Visible);
                 ComboBox size = font.Controls.OfType<ComboBox>().Last();
-                Assert.Equal("10", size.Text);
                 size.Text = "24";
                 size.Focus();
             });

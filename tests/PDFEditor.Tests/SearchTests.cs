@@ -8,6 +8,7 @@ using Xunit;
 namespace PDFEditor.Tests
 {
     /// <summary>Find (status-bar box and Search pane) and the Attachments pane, run through FrmMain.</summary>
+    [Collection("UI")]
     public class SearchTests
     {
         const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
@@ -22,14 +23,6 @@ namespace PDFEditor.Tests
             o.GetType().GetMethod(name, Private).Invoke(o, args);
         }
 
-        static FrmMain Open(string path)
-        {
-            FrmMain main = new FrmMain(path);
-            main.Show();
-            Application.DoEvents();
-            return main;
-        }
-
         static string Selected(FrmPDFView view)
         {
             return ((pdftron.PDF.PDFView)Field(view, "_pdfview")).GetSelection().GetAsUnicode();
@@ -38,10 +31,9 @@ namespace PDFEditor.Tests
         [Fact]
         public void FindBoxSelectsEachHitOnEnterAndWraps()
         {
-            FrmMain main = Open(TestApp.CopyOfSample());
-            try
+            Ui.Run(main =>
             {
-                FrmPDFView view = main.GetCurrentView();
+                FrmPDFView view = Ui.Open(main, TestApp.CopyOfSample());
                 ((TextBox)Field(main, "TxtSBFind")).Text = "NEEDLE";
                 foreach (int page in new[] { 1, 2, 1 })
                 {
@@ -49,20 +41,16 @@ namespace PDFEditor.Tests
                     Assert.Equal(page, view.GetCurrentPage());
                     Assert.Equal("needle", Selected(view));
                 }
-            }
-            finally
-            {
-                main.Dispose();
-            }
+                view.Close();
+            });
         }
 
         [Fact]
         public void SearchPaneListsHitsChoosingOneGoesToItAndClosingClearsThem()
         {
-            FrmMain main = Open(TestApp.CopyOfSample());
-            try
+            Ui.Run(main =>
             {
-                FrmPDFView view = main.GetCurrentView();
+                FrmPDFView view = Ui.Open(main, TestApp.CopyOfSample());
                 FrmPaneSearch pane = main.SearchPane;
                 ((TextBox)Field(pane, "TxtQuery")).Text = "needle";
                 Call(pane, "BtnSearch_Click", null, EventArgs.Empty);
@@ -77,11 +65,7 @@ namespace PDFEditor.Tests
 
                 view.Close();
                 Assert.Empty(list.Items);
-            }
-            finally
-            {
-                main.Dispose();
-            }
+            });
         }
 
         [Fact]
@@ -93,9 +77,9 @@ namespace PDFEditor.Tests
             File.WriteAllBytes(file, bytes);
             string saved = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".pdf");
 
-            FrmMain main = Open(TestApp.CopyOfSample());
-            try
+            Ui.Run(main =>
             {
+                FrmPDFView opened = Ui.Open(main, TestApp.CopyOfSample());
                 FrmPaneAttachments pane = (FrmPaneAttachments)Field(main, "frmPaneAttachments");
                 ListView list = (ListView)Field(pane, "LstAttachments");
                 Call(pane, "AddFile", file);
@@ -114,11 +98,8 @@ namespace PDFEditor.Tests
                 item.Selected = true;
                 Call(pane, "BtnRemove_Click", null, EventArgs.Empty);
                 Assert.Empty(list.Items);
-            }
-            finally
-            {
-                main.Dispose();
-            }
+                opened.Close();
+            });
         }
     }
 }

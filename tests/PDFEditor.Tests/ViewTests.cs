@@ -14,6 +14,7 @@ namespace PDFEditor.Tests
     /// The document view and printing, run as the ribbon, the mouse and the print handlers run
     /// them on a copy of the three-page A4 sample (text on each page, a red image on page 1).
     /// </summary>
+    [Collection("UI")]
     public class ViewTests
     {
         const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
