@@ -93,7 +93,7 @@ namespace PDFEditor.Tests
                 FrmPDFView child = Ui.Open(m, TestApp.CopyOfSample());
                 Page page = child.GetPDFDoc().GetPage(1);
                 PDFLineInfo line = Line("GetLineInfoForLineMovement", page, 60, 777);
-                Call(View(child), "MoveText", page, line, 200.0, 300.0, false);
+                Ui.Call(Ui.View(child), "MoveText", page, line, 200.0, 300.0, false);
 
                 PDFDoc saved = SaveAndReopen(child);
                 PDFLineInfo moved = Line("GetLineInfoForLineMovement", saved.GetPage(1), 210, 303);
@@ -129,9 +129,9 @@ namespace PDFEditor.Tests
             Ui.Run(m =>
             {
                 FrmPDFView child = Ui.Open(m, TestApp.CopyOfSample());
-                MyPDFView view = View(child);
+                MyPDFView view = Ui.View(child);
                 PDFImageInfo image = (PDFImageInfo)PDFImageManager.Me.GetAllImagesInfo(child.GetPDFDoc())[0];
-                Call(view, "DeleteElement", 1, image.ImageElementNumber);
+                Ui.Call(view, "DeleteElement", 1, image.ImageElementNumber);
                 view.InsertImage(1, image.Image, 300, 400, new Size(120, 80));
                 string png = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".png");
                 using (Bitmap bmp = new Bitmap(30, 20)) bmp.Save(png, ImageFormat.Png);
@@ -183,7 +183,7 @@ namespace PDFEditor.Tests
             Ui.Run(m =>
             {
                 FrmPDFView child = Ui.Open(m, TestApp.CopyOfSample());
-                MyPDFView view = View(child);
+                MyPDFView view = Ui.View(child);
                 MethodInfo add = typeof(MyPDFView).GetMethod("AddAnnot", Private, null, new[] { typeof(int), typeof(double), typeof(double), typeof(string), typeof(DateTime) }, null);
                 add.Invoke(view, new object[] { 1, 100.0, 500.0, "kept note", new DateTime(2024, 5, 6, 7, 8, 9) });
                 object gone = add.Invoke(view, new object[] { 2, 150.0, 600.0, "removed note", DateTime.Now });
@@ -241,14 +241,6 @@ namespace PDFEditor.Tests
             return (PDFLineInfo)Manager("PDFLineManager", method, page, x, y);
         }
 
-        static MyPDFView View(FrmPDFView child)
-        {
-            return (MyPDFView)typeof(FrmPDFView).GetField("_pdfview", Private).GetValue(child);
-        }
 
-        static void Call(object target, string method, params object[] args)
-        {
-            target.GetType().GetMethod(method, Private).Invoke(target, args);
-        }
     }
 }

@@ -26,7 +26,7 @@ namespace PDFEditor.Tests
             Ui.Run(m =>
             {
                 FrmPDFView child = Ui.Open(m, TestApp.CopyOfSample());
-                MyPDFView view = View(child);
+                MyPDFView view = Ui.View(child);
                 Ui.Execute(m, 3004);
                 Mouse(view, "OnMouseDown", 1, 100, 400);
                 Ui.Execute(m, 3024);
@@ -52,7 +52,7 @@ namespace PDFEditor.Tests
             Ui.Run(m =>
             {
                 FrmPDFView child = Ui.Open(m, TestApp.CopyOfSample());
-                MyPDFView view = View(child);
+                MyPDFView view = Ui.View(child);
                 Rect line = FirstLine(child.GetPDFDoc().GetPage(1));
                 Ui.Execute(m, 3005);
                 Mouse(view, "OnMouseDown", 1, line.x1 + 5, (line.y1 + line.y2) / 2);
@@ -71,7 +71,7 @@ namespace PDFEditor.Tests
             Ui.Run(m =>
             {
                 FrmPDFView child = Ui.Open(m, TestApp.CopyOfSample());
-                MyPDFView view = View(child);
+                MyPDFView view = Ui.View(child);
                 Rect line = FirstLine(child.GetPDFDoc().GetPage(1));
                 Ui.Execute(m, 3003);
                 Mouse(view, "OnMouseDown", 1, line.x1 + 5, (line.y1 + line.y2) / 2);
@@ -93,7 +93,7 @@ namespace PDFEditor.Tests
             Ui.Run(m =>
             {
                 FrmPDFView child = Ui.Open(m, TestApp.CopyOfSample());
-                MyPDFView view = View(child);
+                MyPDFView view = Ui.View(child);
                 PDFDoc doc = child.GetPDFDoc();
                 // The sample's one image spans 56.7..101.7 x 727.7..757.7 on page 1.
                 Ui.Execute(m, 3007);
@@ -134,11 +134,11 @@ namespace PDFEditor.Tests
             {
                 string path = TestApp.CopyOfSample();
                 FrmPDFView child = Ui.Open(m, path);
-                MyPDFView view = View(child);
+                MyPDFView view = Ui.View(child);
                 Ui.Execute(m, 4004);
                 Mouse(view, "OnMouseUp", 1, 300, 300);
                 FrmEditSticker note = Application.OpenForms.OfType<FrmEditSticker>().Single(f => f.Visible);
-                Get<TextBox>(note, "TxtContents").Text = "Call Bob";
+                Ui.Get<TextBox>(note, "TxtContents").Text = "Call Bob";
                 note.Close();
                 child.Save();
                 Annot annot = new PDFDoc(path).GetPage(1).GetAnnot(0);
@@ -155,18 +155,18 @@ namespace PDFEditor.Tests
                 FrmPDFView child = Ui.Open(m, TestApp.CopyOfSample());
                 Ui.WhenShown<FrmHeaderFooter>(f =>
                 {
-                    Call(f, "TxtH1_Enter", Get<TextBox>(f, "TxtH1"), EventArgs.Empty);
-                    Ui.WhenShown<FrmDateTimeOptions>(d => { Get<ComboBox>(d, "CmbDateFormat").SelectedItem = "yyyy-MM-dd"; Click(d, "BtnOK"); });
-                    Call(f, "LnkDateTimeOptions_LinkClicked", null, null);
-                    Call(f, "BtnInsertDate_Click", null, EventArgs.Empty);
+                    Ui.Call(f, "TxtH1_Enter", Ui.Get<TextBox>(f, "TxtH1"), EventArgs.Empty);
+                    Ui.WhenShown<FrmDateTimeOptions>(d => { Ui.Get<ComboBox>(d, "CmbDateFormat").SelectedItem = "yyyy-MM-dd"; Ui.Click(d, "BtnOK"); });
+                    Ui.Call(f, "LnkDateTimeOptions_LinkClicked", null, null);
+                    Ui.Call(f, "BtnInsertDate_Click", null, EventArgs.Empty);
                     Ui.WhenShown<FrmPageOptions>(p =>
                     {
-                        Get<RadioButton>(p, "RBtnPageRange").Checked = true;
-                        Get<TextBox>(p, "TxtPageRange").Text = "2-3";
-                        Click(p, "BtnOK");
+                        Ui.Get<RadioButton>(p, "RBtnPageRange").Checked = true;
+                        Ui.Get<TextBox>(p, "TxtPageRange").Text = "2-3";
+                        Ui.Click(p, "BtnOK");
                     });
-                    Call(f, "LnkPageOptions_LinkClicked", null, null);
-                    Click(f, "BtnOK");
+                    Ui.Call(f, "LnkPageOptions_LinkClicked", null, null);
+                    Ui.Click(f, "BtnOK");
                 });
                 Ui.Execute(m, 4005);
                 string today = DateTime.Now.ToString("yyyy-MM-dd");
@@ -197,10 +197,6 @@ namespace PDFEditor.Tests
             return (XtremeCommandBars.RibbonBar)m.GetCommandBars().ActiveMenuBar;
         }
 
-        static MyPDFView View(FrmPDFView child)
-        {
-            return (MyPDFView)typeof(FrmPDFView).GetField("_pdfview", Private).GetValue(child);
-        }
 
         static MyRichTextBox Box(MyPDFView view)
         {
@@ -226,9 +222,9 @@ namespace PDFEditor.Tests
         /// </summary>
         static void Drag(DragablePanel panel, Point from, Point to)
         {
-            Call(panel, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, from.X, from.Y, 0));
-            Call(panel, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, to.X, to.Y, 0));
-            Call(panel, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, to.X, to.Y, 0));
+            Ui.Call(panel, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, from.X, from.Y, 0));
+            Ui.Call(panel, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, to.X, to.Y, 0));
+            Ui.Call(panel, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, to.X, to.Y, 0));
         }
 
         static TextExtractor.Word[] Words(Page page)
@@ -264,23 +260,7 @@ namespace PDFEditor.Tests
             return txt.GetFirstLine().GetBBox();
         }
 
-        static object Call(object target, string method, params object[] args)
-        {
-            Type type = target.GetType();
-            MethodInfo info = null;
-            for (; info == null; type = type.BaseType)
-                info = type.GetMethod(method, Private | BindingFlags.DeclaredOnly);
-            return info.Invoke(target, args);
-        }
 
-        static void Click(Form f, string button)
-        {
-            Get<Button>(f, button).PerformClick();
-        }
 
-        static T Get<T>(Form f, string name)
-        {
-            return (T)f.GetType().GetField(name, Private).GetValue(f);
-        }
     }
 }

@@ -23,7 +23,7 @@ namespace PDFEditor.Tests
             Ui.Run(m =>
             {
                 FrmPDFView child = Ui.Open(m, TestApp.CopyOfSample());
-                Ui.WhenShown<FrmPageInsert>(f => { Ui.Get<TextBox>(f, "TxtPageCount").Text = "2"; Click(f, "BtnOK"); });
+                Ui.WhenShown<FrmPageInsert>(f => { Ui.Get<TextBox>(f, "TxtPageCount").Text = "2"; Ui.Click(f, "BtnOK"); });
                 Ui.Execute(m, 3010);
                 PDFDoc doc = child.GetPDFDoc();
                 Assert.Equal(5, child.GetPageCount());
@@ -46,7 +46,7 @@ namespace PDFEditor.Tests
                     Ui.Get<ComboBox>(f, "CmbWhere").SelectedIndex = 1;
                     Ui.Get<RadioButton>(f, "RBtnPageNumber").Checked = true;
                     Ui.Get<TextBox>(f, "TxtPageNumber").Text = "2";
-                    Click(f, "BtnOK");
+                    Ui.Click(f, "BtnOK");
                 });
                 Ui.Execute(m, 3010);
                 Assert.Equal("one one two three two three", Texts(child));
@@ -59,7 +59,7 @@ namespace PDFEditor.Tests
             Ui.Run(m =>
             {
                 FrmPDFView child = Ui.Open(m, TestApp.CopyOfSample());
-                Ui.WhenShown<FrmPageMove>(f => { Ui.Get<TextBox>(f, "TxtPageNumber").Text = "2"; Click(f, "BtnOK"); });
+                Ui.WhenShown<FrmPageMove>(f => { Ui.Get<TextBox>(f, "TxtPageNumber").Text = "2"; Ui.Click(f, "BtnOK"); });
                 Ui.Execute(m, 3011);
                 Assert.Equal("two one three", Texts(child));
             });
@@ -71,7 +71,7 @@ namespace PDFEditor.Tests
             Ui.Run(m =>
             {
                 FrmPDFView child = Ui.Open(m, TestApp.CopyOfSample());
-                Ui.WhenShown<FrmPageDelete>(f => { PickRange(f, "2-3"); Click(f, "BtnOK"); });
+                Ui.WhenShown<FrmPageDelete>(f => { PickRange(f, "2-3"); Ui.Click(f, "BtnOK"); });
                 Ui.Execute(m, 3012);
                 Assert.Equal("one", Texts(child));
                 Assert.Equal(1, child.GetPageCount());
@@ -90,7 +90,7 @@ namespace PDFEditor.Tests
                     Ui.ClickAndCloseMessage(f, "BtnOK");
                     Assert.Contains("at least one page", Ui.Message);
                     Assert.True(f.Visible);
-                    Click(f, "BtnCancel");
+                    Ui.Click(f, "BtnCancel");
                 });
                 Ui.Execute(m, 3012);
                 Assert.Equal(3, child.GetPDFDoc().GetPageCount());
@@ -107,7 +107,7 @@ namespace PDFEditor.Tests
                 {
                     Ui.Get<RadioButton>(f, "RBtnCounterClockwise").Checked = true;
                     Ui.Get<RadioButton>(f, "RBtnAllPages").Checked = true;
-                    Click(f, "BtnOK");
+                    Ui.Click(f, "BtnOK");
                 });
                 Ui.Execute(m, 3013);
                 for (int i = 1; i <= 3; i++)
@@ -127,7 +127,7 @@ namespace PDFEditor.Tests
                     Ui.ClickAndCloseMessage(f, "BtnOK");
                     Assert.Equal("Please select a correct page range between 1 and 3", Ui.Message);
                     Assert.True(f.Visible);
-                    Click(f, "BtnCancel");
+                    Ui.Click(f, "BtnCancel");
                 });
                 Ui.Execute(m, 3013);
                 Assert.Equal(Page.Rotate.e_0, child.GetPDFDoc().GetPage(2).GetRotation());
@@ -147,7 +147,7 @@ namespace PDFEditor.Tests
                     PickRange(f, "2-3");
                     Ui.Get<TextBox>(f, "TxtDPI").Text = "144";
                     Ui.Get<TextBox>(f, "TxtFolder").Text = folder;
-                    Click(f, "BtnOK");
+                    Ui.Click(f, "BtnOK");
                 });
                 Ui.Execute(m, 2008);
                 string name = Path.GetFileNameWithoutExtension(path);
@@ -182,11 +182,11 @@ namespace PDFEditor.Tests
                     while (list.Items.Count > 2)
                     {
                         list.SelectedIndex = 0;
-                        Click(f, "BtnRemove");
+                        Ui.Click(f, "BtnRemove");
                     }
                     list.SelectedIndex = 1;
-                    Click(f, "BtnMoveUp");
-                    Click(f, "BtnOK");
+                    Ui.Click(f, "BtnMoveUp");
+                    Ui.Click(f, "BtnOK");
                 });
                 Ui.Execute(m, 2005);
                 FrmPDFView combined = (FrmPDFView)m.ActiveMdiChild;
@@ -202,10 +202,6 @@ namespace PDFEditor.Tests
             Ui.Get<TextBox>(f, "TxtPageRange").Text = range;
         }
 
-        static void Click(Form f, string button)
-        {
-            Ui.Get<Button>(f, button).PerformClick();
-        }
 
         /// <summary>
         /// The second word of each page's first line ("one" for "Page one ..."), "" for a blank page.

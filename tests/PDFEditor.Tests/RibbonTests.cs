@@ -58,7 +58,7 @@ namespace PDFEditor.Tests
             window.Do(main =>
             {
                 Ui.CloseAll(main);
-                AxXtremeDockingPane.AxDockingPane panes = (AxXtremeDockingPane.AxDockingPane)Field(main, "MDIDockingPaneManager");
+                AxXtremeDockingPane.AxDockingPane panes = (AxXtremeDockingPane.AxDockingPane)Ui.Get<object>(main, "MDIDockingPaneManager");
                 panes.get_Panes(1).Close();
                 panes.get_Panes(2).Close();
                 if (path != null)
@@ -105,10 +105,6 @@ namespace PDFEditor.Tests
             return null;
         }
 
-        static object Field(object o, string name)
-        {
-            return o.GetType().GetField(name, Private).GetValue(o);
-        }
 
         static XtremeCommandBars.CommandBarControl Command(FrmMain main, int id)
         {
@@ -130,7 +126,7 @@ namespace PDFEditor.Tests
                 Assert.Equal(new[] { "File \u25BE", "&New", "&Open", "&Save", "&Print" },
                     tabs.Parent.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<Button>().Select(b => b.Text));
 
-                Panel find = (Panel)Field(main, "PnlFind");
+                Panel find = (Panel)Ui.Get<object>(main, "PnlFind");
                 Assert.True(find.Visible);
                 Assert.Equal(main.ClientSize.Width, find.Width);
                 Assert.Equal(main.ClientSize.Height, find.Parent.Bottom);
@@ -183,7 +179,7 @@ namespace PDFEditor.Tests
                 Assert.True(main.SearchPane.Visible);
                 Assert.Equal(DockStyle.Right, main.SearchPane.Parent.Parent.Dock);
                 Button(main, "Attach", "Attachments").PerformClick();
-                Form attachments = (Form)Field(main, "frmPaneAttachments");
+                Form attachments = (Form)Ui.Get<object>(main, "frmPaneAttachments");
                 Assert.True(attachments.Visible);
                 Assert.Equal(DockStyle.Bottom, attachments.Parent.Parent.Dock);
                 Button(main, "Search", "Find").PerformClick();
@@ -232,7 +228,7 @@ namespace PDFEditor.Tests
             w.Keys("Return");
             w.Do(main =>
             {
-                Assert.Equal(24, ((MyPDFView)Field(main.GetCurrentView(), "_pdfview")).TextFontSize);
+                Assert.Equal(24, ((MyPDFView)Ui.Get<object>(main.GetCurrentView(), "_pdfview")).TextFontSize);
                 font.Controls.OfType<Button>().First().PerformClick();
             });
             w.Do(main =>
@@ -258,7 +254,7 @@ namespace PDFEditor.Tests
             XComponent.SliderBar.MACTrackBar slider = null;
             w.Do(main =>
             {
-                slider = (XComponent.SliderBar.MACTrackBar)Field(main, "TBarZoom");
+                slider = (XComponent.SliderBar.MACTrackBar)Ui.Get<object>(main, "TBarZoom");
                 Assert.Equal(20, slider.Value);
                 typeof(FrmMain).GetMethod("LblZoom_Click", Private).Invoke(main, new object[] { null, EventArgs.Empty });
             });
@@ -269,7 +265,7 @@ namespace PDFEditor.Tests
                 Assert.Equal(46, slider.Value);
                 slider.Value = 60;
                 Assert.Equal(2.5, main.GetCurrentView().GetZoom());
-                Assert.Equal("250%", ((Label)Field(main, "LblZoom")).Text);
+                Assert.Equal("250%", ((Label)Ui.Get<object>(main, "LblZoom")).Text);
             });
         }
 
@@ -295,7 +291,7 @@ namespace PDFEditor.Tests
             w.Do(main =>
             {
                 Clipboard.Clear();
-                object view = Field(main.GetCurrentView(), "_pdfview");
+                object view = Ui.Get<object>(main.GetCurrentView(), "_pdfview");
                 typeof(MyPDFView).GetMethod("OnMouseUp", Private).Invoke(view, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 100, 100, 0) });
             });
             w.Keys("Down Return");

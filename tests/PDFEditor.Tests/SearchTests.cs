@@ -13,19 +13,11 @@ namespace PDFEditor.Tests
     {
         const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
 
-        static object Field(object o, string name)
-        {
-            return o.GetType().GetField(name, Private).GetValue(o);
-        }
 
-        static void Call(object o, string name, params object[] args)
-        {
-            o.GetType().GetMethod(name, Private).Invoke(o, args);
-        }
 
         static string Selected(FrmPDFView view)
         {
-            return ((pdftron.PDF.PDFView)Field(view, "_pdfview")).GetSelection().GetAsUnicode();
+            return ((pdftron.PDF.PDFView)Ui.Get<object>(view, "_pdfview")).GetSelection().GetAsUnicode();
         }
 
         [Fact]
@@ -34,10 +26,10 @@ namespace PDFEditor.Tests
             Ui.Run(main =>
             {
                 FrmPDFView view = Ui.Open(main, TestApp.CopyOfSample());
-                ((TextBox)Field(main, "TxtSBFind")).Text = "NEEDLE";
+                ((TextBox)Ui.Get<object>(main, "TxtSBFind")).Text = "NEEDLE";
                 foreach (int page in new[] { 1, 2, 1 })
                 {
-                    Call(main, "TxtSBFind_KeyPress", null, new KeyPressEventArgs('\r'));
+                    Ui.Call(main, "TxtSBFind_KeyPress", null, new KeyPressEventArgs('\r'));
                     Assert.Equal(page, view.GetCurrentPage());
                     Assert.Equal("needle", Selected(view));
                 }
@@ -52,10 +44,10 @@ namespace PDFEditor.Tests
             {
                 FrmPDFView view = Ui.Open(main, TestApp.CopyOfSample());
                 FrmPaneSearch pane = main.SearchPane;
-                ((TextBox)Field(pane, "TxtQuery")).Text = "needle";
-                Call(pane, "BtnSearch_Click", null, EventArgs.Empty);
+                ((TextBox)Ui.Get<object>(pane, "TxtQuery")).Text = "needle";
+                Ui.Call(pane, "BtnSearch_Click", null, EventArgs.Empty);
 
-                ListView list = (ListView)Field(pane, "LstResults");
+                ListView list = (ListView)Ui.Get<object>(pane, "LstResults");
                 Assert.Equal(new[] { "1", "2" }, list.Items.Cast<ListViewItem>().Select(i => i.Text));
                 Assert.Equal("Another needle on page two", list.Items[1].SubItems[1].Text);
 
@@ -80,12 +72,12 @@ namespace PDFEditor.Tests
             Ui.Run(main =>
             {
                 FrmPDFView opened = Ui.Open(main, TestApp.CopyOfSample());
-                FrmPaneAttachments pane = (FrmPaneAttachments)Field(main, "frmPaneAttachments");
-                ListView list = (ListView)Field(pane, "LstAttachments");
-                Call(pane, "AddFile", file);
+                FrmPaneAttachments pane = (FrmPaneAttachments)Ui.Get<object>(main, "frmPaneAttachments");
+                ListView list = (ListView)Ui.Get<object>(pane, "LstAttachments");
+                Ui.Call(pane, "AddFile", file);
                 main.GetCurrentView().Save(saved);
 
-                Call(main, "OpenPdfFile", saved);
+                Ui.Call(main, "OpenPdfFile", saved);
                 Assert.Equal(saved, main.GetCurrentView().FilePath);
                 ListViewItem item = list.Items.Cast<ListViewItem>().Single();
                 Assert.Equal(Path.GetFileName(file), item.Text);
@@ -96,7 +88,7 @@ namespace PDFEditor.Tests
                 Assert.Equal(bytes, File.ReadAllBytes(copy));
 
                 item.Selected = true;
-                Call(pane, "BtnRemove_Click", null, EventArgs.Empty);
+                Ui.Call(pane, "BtnRemove_Click", null, EventArgs.Empty);
                 Assert.Empty(list.Items);
                 opened.Close();
             });

@@ -164,6 +164,26 @@ namespace PDFEditor.Tests
             Get<Button>(f, button).PerformClick();
         }
 
+        public static MyPDFView View(FrmPDFView child)
+        {
+            return Get<MyPDFView>(child, "_pdfview");
+        }
+
+        /// <summary>Calls a private method, declared on the object's type or a base type.</summary>
+        public static object Call(object target, string method, params object[] args)
+        {
+            Type type = target.GetType();
+            MethodInfo info = null;
+            for (; info == null; type = type.BaseType)
+                info = type.GetMethod(method, Private | BindingFlags.DeclaredOnly);
+            return info.Invoke(target, args);
+        }
+
+        public static void Click(Form f, string button)
+        {
+            Get<Button>(f, button).PerformClick();
+        }
+
         public static T Get<T>(object o, string name)
         {
             return (T)o.GetType().GetField(name, Private).GetValue(o);

@@ -24,7 +24,7 @@ namespace PDFEditor.Tests
         {
             Ui.Run(m =>
             {
-                MyPDFView view = View(Ui.Open(m, TestApp.CopyOfSample()));
+                MyPDFView view = Ui.View(Ui.Open(m, TestApp.CopyOfSample()));
                 using (Bitmap bmp = Paint(view))
                 {
                     Assert.True(Count(bmp, ScreenRect(view, 1, WordBox(view, 1, "needle")), c => c.GetBrightness() < 0.4) > 10);
@@ -38,7 +38,7 @@ namespace PDFEditor.Tests
         {
             Ui.Run(m =>
             {
-                MyPDFView view = View(Ui.Open(m, TestApp.CopyOfSample()));
+                MyPDFView view = Ui.View(Ui.Open(m, TestApp.CopyOfSample()));
                 float width = PageRect(view, 1).Width;
                 Ui.Execute(m, 1015);
                 Assert.Equal(width * 1.5, PageRect(view, 1).Width, 0);
@@ -53,7 +53,7 @@ namespace PDFEditor.Tests
         {
             Ui.Run(m =>
             {
-                MyPDFView view = View(Ui.Open(m, TestApp.CopyOfSample()));
+                MyPDFView view = Ui.View(Ui.Open(m, TestApp.CopyOfSample()));
                 Ui.Execute(m, 1016);
                 Ui.Execute(m, 1016);
                 Ui.Execute(m, 1020);
@@ -83,7 +83,7 @@ namespace PDFEditor.Tests
         {
             Ui.Run(m =>
             {
-                MyPDFView view = View(Ui.Open(m, TestApp.CopyOfSample()));
+                MyPDFView view = Ui.View(Ui.Open(m, TestApp.CopyOfSample()));
                 Ui.Execute(m, 1028);
                 RectangleF page = PageRect(view, 1);
                 Assert.Equal(842, page.Width, 0);
@@ -100,7 +100,7 @@ namespace PDFEditor.Tests
             Ui.Run(m =>
             {
                 FrmPDFView child = Ui.Open(m, TestApp.CopyOfSample());
-                MyPDFView view = View(child);
+                MyPDFView view = Ui.View(child);
                 Ui.Execute(m, 3017);
                 Assert.Equal(2, child.GetCurrentPage());
                 Assert.Equal(10, PageRect(view, 2).Top, 0);
@@ -113,7 +113,7 @@ namespace PDFEditor.Tests
         {
             Ui.Run(m =>
             {
-                MyPDFView view = View(Ui.Open(m, TestApp.CopyOfSample()));
+                MyPDFView view = Ui.View(Ui.Open(m, TestApp.CopyOfSample()));
                 Ui.Execute(m, 3015);
                 float top = PageRect(view, 1).Top;
                 Drag(view, new Point(300, 300), new Point(300, 100));
@@ -126,7 +126,7 @@ namespace PDFEditor.Tests
         {
             Ui.Run(m =>
             {
-                MyPDFView view = View(Ui.Open(m, TestApp.CopyOfSample()));
+                MyPDFView view = Ui.View(Ui.Open(m, TestApp.CopyOfSample()));
                 Ui.Execute(m, 3002);
                 RectangleF from = ScreenRect(view, 1, WordBox(view, 1, "Page")), to = ScreenRect(view, 1, WordBox(view, 1, "alpha"));
                 Drag(view, Point.Round(new PointF(from.Left + 2, from.Top + 4)), Point.Round(new PointF(to.Right - 2, to.Top + 4)));
@@ -144,7 +144,7 @@ namespace PDFEditor.Tests
             Ui.Run(m =>
             {
                 FrmPDFView child = Ui.Open(m, TestApp.CopyOfSample());
-                MyPDFView view = View(child);
+                MyPDFView view = Ui.View(child);
                 Ui.Execute(m, 1015);
                 Ui.Execute(m, 1015);
                 ArrayList hits = PDFSearchManager.Me.Search(child.GetPDFDoc(), "needle");
@@ -161,7 +161,7 @@ namespace PDFEditor.Tests
         {
             Ui.Run(m =>
             {
-                MyPDFView view = View(Ui.Open(m, TestApp.CopyOfSample()));
+                MyPDFView view = Ui.View(Ui.Open(m, TestApp.CopyOfSample()));
                 Ui.Execute(m, 3005);
                 Ui.Execute(m, 1015);
                 Ui.Execute(m, 1015);
@@ -218,7 +218,7 @@ namespace PDFEditor.Tests
             double y = 0, x = 0;
             Ui.Run(m =>
             {
-                view = View(Ui.Open(m, TestApp.CopyOfSample()));
+                view = Ui.View(Ui.Open(m, TestApp.CopyOfSample()));
                 ui = Thread.CurrentThread;
                 view.ConvPagePtToCanvasPt(ref x, ref y, 3);
                 view.SetCurrentPageProc((page, count, data) => reported = Thread.CurrentThread, null);
@@ -229,10 +229,6 @@ namespace PDFEditor.Tests
             Assert.Same(ui, reported);
         }
 
-        static MyPDFView View(FrmPDFView child)
-        {
-            return (MyPDFView)typeof(FrmPDFView).GetField("_pdfview", Private).GetValue(child);
-        }
 
         static RectangleF ScreenRect(PDFView view, int page, Rect r)
         {
