@@ -52,8 +52,9 @@ namespace pdftron.PDF
 		public void SetRotation(Rotate angle) { rotation = angle; Touch(); }
 
 		public int GetNumAnnots() { return annots.Count; }
-		/// <summary>The same object every time for one annotation, so callers may compare with ==.</summary>
-		public Annot GetAnnot(int index) { return annots[index]; }
+		/// <summary>The same object every time for one annotation, so callers may compare with ==;
+		/// past the last, an annotation whose IsValid() is false.</summary>
+		public Annot GetAnnot(int index) { return index >= 0 && index < annots.Count ? annots[index] : new Annot(); }
 		public void AnnotPushBack(Annot annot) { annots.Add(annot); Touch(); }
 		public void AnnotInsert(int pos, Annot annot) { annots.Insert(Math.Min(pos, annots.Count), annot); Touch(); }
 		public void AnnotRemove(Annot annot) { annots.Remove(annot); Touch(); }
@@ -108,6 +109,8 @@ namespace pdftron.PDF
 			this.rect = rect.Copy();
 		}
 
+		internal Annot() { type = Type.e_Unknown; }
+
 		public static Annot Create(SDFDoc doc, Type type, Rect pos) { return new Annot(doc.pdf, type, pos); }
 
 		internal Annot Copy(PDFDoc d)
@@ -119,7 +122,7 @@ namespace pdftron.PDF
 			return a;
 		}
 
-		public bool IsValid() { return true; }
+		public bool IsValid() { return rect != null; }
 		public new Type GetType() { return type; }
 
 		public Rect GetRect() { return rect.Copy(); }

@@ -185,8 +185,8 @@ namespace PDFEditor.Tests
                 FrmPDFView child = Ui.Open(m, TestApp.CopyOfSample());
                 MyPDFView view = Ui.View(child);
                 MethodInfo add = typeof(MyPDFView).GetMethod("AddAnnot", Private, null, new[] { typeof(int), typeof(double), typeof(double), typeof(string), typeof(DateTime) }, null);
+                object gone = add.Invoke(view, new object[] { 1, 150.0, 600.0, "removed note", DateTime.Now });
                 add.Invoke(view, new object[] { 1, 100.0, 500.0, "kept note", new DateTime(2024, 5, 6, 7, 8, 9) });
-                object gone = add.Invoke(view, new object[] { 2, 150.0, 600.0, "removed note", DateTime.Now });
                 typeof(MyPDFView).GetField("SelectedStickyNote", Private).SetValue(view, gone);
                 view.OnPopupStickyNote_Delete(null, null);
 
@@ -196,7 +196,7 @@ namespace PDFEditor.Tests
                 Assert.Equal("kept note", note.GetTextContents());
                 Assert.Equal(new[] { 100.0, 500 }, new[] { note.GetRect().x1, note.GetRect().y1 });
                 Assert.Equal(new[] { 2024, 5, 6, 7, 8, 9 }, new int[] { note.GetDate().year, note.GetDate().month, note.GetDate().day, note.GetDate().hour, note.GetDate().minute, note.GetDate().second });
-                Assert.Equal(0, saved.GetPage(2).GetNumAnnots());
+                Assert.Equal(1, saved.GetPage(1).GetNumAnnots());
             });
         }
 
