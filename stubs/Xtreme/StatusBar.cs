@@ -1,6 +1,6 @@
 // Stands in for the status bar and the MDI tab workspace of the XtremeCommandBars ActiveX type
 // library: a panel along the bottom of the form hosting controls by window handle, and a tab
-// strip with one tab per MDI child.
+// strip with one tab per shown MDI child.
 using System;
 using System.Windows.Forms;
 
@@ -80,7 +80,7 @@ namespace XtremeCommandBars
         }
     }
 
-    /// <summary>A tab strip over the MDI area: one tab per MDI child; choosing a tab activates it.</summary>
+    /// <summary>A tab strip over the MDI area: one tab per shown MDI child; choosing a tab activates it.</summary>
     public class TabWorkspace
     {
         internal readonly WorkspaceTabs View = new WorkspaceTabs();
@@ -106,7 +106,7 @@ namespace XtremeCommandBars
         void Sync()
         {
             syncing = true;
-            Form[] children = form.MdiChildren;
+            Form[] children = Array.FindAll(form.MdiChildren, child => child.Visible);
             while (View.TabPages.Count > children.Length)
                 View.TabPages.RemoveAt(View.TabPages.Count - 1);
             for (int i = 0; i < children.Length; i++)
