@@ -100,9 +100,11 @@ namespace pdftron.PDF
 
 		public PDFDoc GetDoc() { return doc; }
 
+		// A view being closed reports no page change: the page box shows the view that stays.
 		public void Close()
 		{
 			doc = null;
+			pageProc = null;
 			Update();
 		}
 

@@ -276,11 +276,14 @@ namespace PDFEditor.Tests
             w.Do(main =>
             {
                 Open(main, TestApp.CopyOfSample());
+                Open(main, "/no/such/file.pdf");
                 TabControl tabs = Find<TabControl>(main, t => t.TabPages.Count == 2);
                 Assert.True(tabs.Visible);
-                Assert.Equal(main.MdiChildren.Select(f => f.Text), tabs.TabPages.Cast<TabPage>().Select(p => p.Text));
+                Assert.Equal(main.MdiChildren.Where(f => f.Visible).Select(f => f.Text), tabs.TabPages.Cast<TabPage>().Select(p => p.Text));
                 tabs.SelectedIndex = 0;
                 Assert.Same(main.MdiChildren[0], main.ActiveMdiChild);
+                Ui.Execute(main, 1004);
+                Assert.Equal("1 of 3", Ui.Get<TextBox>(main, "TxtSBPageNumber").Text);
             });
         }
 
