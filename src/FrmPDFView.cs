@@ -638,8 +638,8 @@ namespace PDFEditor
 		public void GotoPreviousStickyNote() { _pdfview.GotoPreviousStickyNote(); }
 
 		public pdftron.PDF.PDFView.PageViewMode GetPageViewMode() { return _pdfview.GetPageViewMode(); }
-		public void FitPage() { _pdfview.SetPageViewMode(pdftron.PDF.PDFView.PageViewMode.e_fit_page); }
-		public void FitWidth() { _pdfview.SetPageViewMode(pdftron.PDF.PDFView.PageViewMode.e_fit_width); }
+		public void FitPage() { _pdfview.SetPageViewMode(pdftron.PDF.PDFView.PageViewMode.e_fit_page); OnZoomChanged(_pdfview.GetZoom()); }
+		public void FitWidth() { _pdfview.SetPageViewMode(pdftron.PDF.PDFView.PageViewMode.e_fit_width); OnZoomChanged(_pdfview.GetZoom()); }
 
 		// Zoom thumb trackbar change
 		public event OnZoomChangedDelegate OnZoomChanged;

@@ -71,7 +71,9 @@ namespace PDFEditor.Tests
 
                 Ui.Execute(m, 1025);
                 Assert.InRange(view.ClientSize.Width - PageRect(view, 1).Width, 20, 45);
+                Assert.Equal(Math.Ceiling(view.GetZoom() * 100) + "%", Ui.Get<Label>(m, "LblZoom").Text);
                 Ui.Execute(m, 1024);
+                Assert.Equal(Math.Ceiling(view.GetZoom() * 100) + "%", Ui.Get<Label>(m, "LblZoom").Text);
                 RectangleF page = PageRect(view, 1);
                 Assert.InRange(view.ClientSize.Height - page.Height, 20, 45);
                 Assert.True(page.Top >= 0 && page.Bottom <= view.ClientSize.Height);
