@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -71,7 +72,7 @@ namespace PDFEditor.Tests
         }
 
         [Fact]
-        public void PdfToDocWritesADocumentWithThePdfText()
+        public void PdfToDocWritesEachPagesTextOnAPageOfItsOwnAndANeverSavedDocumentIsNotConverted()
         {
             string target = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".doc");
             Ui.Run(m =>
@@ -82,8 +83,28 @@ namespace PDFEditor.Tests
                 Ui.Execute(m, 2007);
                 Assert.Equal("The document has been saved to " + target, Ui.Message);
             });
-            // Writer keeps the imported text as UTF-16 in the .doc.
+            // Writer keeps the text as UTF-16 in the .doc; printed back to PDF, it has the sample's pages.
             Assert.Contains("needle", Encoding.Unicode.GetString(File.ReadAllBytes(target)));
+            ProcessStartInfo psi = new ProcessStartInfo("soffice", "--headless --convert-to pdf --outdir " + Path.GetDirectoryName(target) + " " + target);
+            psi.UseShellExecute = false;
+            Process.Start(psi).WaitForExit();
+            PDFDoc doc = new PDFDoc(Path.ChangeExtension(target, ".pdf"));
+            Assert.Equal(3, doc.GetPageCount());
+            Assert.Equal(new[] { 1, 2, 3 }, new[] { "Page one", "Page two", "Page three" }.Select(line => ((PDFSearchResult)PDFSearchManager.Me.Search(doc, line)[0]).PageNumber));
+
+            // A new document whose save is cancelled has no file: no second dialog asks for a .doc.
+            Ui.Run(m =>
+            {
+                Ui.Execute(m, 1002);
+                int dialogs = 0;
+                IDisposable next = null;
+                Func<Form, bool> fileDialog = f => f.GetType().Name == "DialogForm";
+                Action<Form> cancel = f => { dialogs++; f.Controls.OfType<Button>().First(b => b.Text == "Cancel").PerformClick(); };
+                Ui.WhenShown<Form>(f => { cancel(f); next = Ui.WhenShown(cancel, fileDialog); }, fileDialog);
+                Ui.Execute(m, 2007);
+                next.Dispose();
+                Assert.Equal(1, dialogs);
+            });
         }
 
         [Fact]
