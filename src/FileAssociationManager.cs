@@ -49,13 +49,13 @@ namespace PDFEditor {
 				// The path, parameters ("%1") are required for the shell to open the file
 				commandKey.SetValue("", exeProgram + " \"%1\"");
 				// works with File Open Dialog interface
-				extAssocKey = Registry.CurrentUser.CreateSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Explorer\\FileExts\\.pdf");
+				extAssocKey = Registry.CurrentUser.CreateSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Explorer\\FileExts\\" + extension);
 				extAssocKey.SetValue("Application", className);
 				extAssocKey.SetValue("ProgID", className);
 				// The UserChoice key is deleted and recreated so the new ProgID replaces any
 				// earlier choice. Passing false means a missing key is not an error.
-				Registry.CurrentUser.DeleteSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Explorer\\FileExts\\.pdf\\UserChoice", false);
-				userKey = Registry.CurrentUser.CreateSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Explorer\\FileExts\\.pdf\\UserChoice");
+				Registry.CurrentUser.DeleteSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Explorer\\FileExts\\" + extension + "\\UserChoice", false);
+				userKey = Registry.CurrentUser.CreateSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Explorer\\FileExts\\" + extension + "\\UserChoice");
 				userKey.SetValue("ProgID", className);
 			} 
 			catch(Exception e)

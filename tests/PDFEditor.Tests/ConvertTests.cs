@@ -139,7 +139,16 @@ namespace PDFEditor.Tests
                     typeof(FrmMain).Assembly.GetType("PDFEditor.Program").GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static)
                         .Invoke(null, new object[] { new[] { "/FileAssoc" } });
                 Assert.Null(Ui.Message);
+                // Another extension gets its own per-user keys and leaves the PDF ones alone.
+                Type manager = typeof(FrmMain).Assembly.GetType("PDFEditor.FileAssociationManager");
+                object me = manager.GetField("Me").GetValue(null);
+                Registry.CurrentUser.DeleteSubKeyTree(@"Software\Microsoft\Windows\CurrentVersion\Explorer\FileExts\.pdfx", false);
+                using (Ui.CloseMessage())
+                    manager.GetMethod("CreateFileAssociation").Invoke(me, new object[] { "pdfx", "PDFEditor.Other", "Other", "x" });
+                Assert.Null(Ui.Message);
             });
+            using (RegistryKey key = Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Explorer\FileExts\.pdfx\UserChoice"))
+                Assert.Equal("PDFEditor.Other", key.GetValue("ProgID"));
             using (RegistryKey key = Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Explorer\FileExts\.pdf"))
                 Assert.Equal("PDFEditor.Document", key.GetValue("ProgID"));
             using (RegistryKey key = Registry.ClassesRoot.OpenSubKey(".pdf"))
