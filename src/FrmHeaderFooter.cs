@@ -152,15 +152,26 @@ namespace PDFEditor
 
         #region Events
         /// <summary>
-        /// User pressed OK button ... no validation here.  This is left to the
-        /// backend functions.
+        /// User pressed OK button ... only a typed page range is checked here.  The
+        /// rest is left to the backend functions.
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
         private void BtnOK_Click(object sender, EventArgs e)
         {
-            // The page selection comes from the defaults set at load or from the Page Options
-            // dialog.
+            // The page selection comes from the typed range when Pages from is chosen, else from
+            // the defaults set at load or from the Page Options dialog.
+            if (RBtnPageRange.Checked)
+            {
+                int[] range = ParseRange(TxtPageRange.Text);
+                if (range == null)
+                {
+                    MessageBox.Show("Please enter the correct page range. Either enter a single page number or a single page range. For example, 4-17", Application.ProductName);
+                    return;
+                }
+                StartPage = range[0];
+                EndPage = range[1];
+            }
             HeaderFooterInfo.StartPage = StartPage;
             HeaderFooterInfo.EndPage = EndPage;
             HeaderFooterInfo.StartPageNumber = StartPageNumber;
@@ -200,11 +211,13 @@ namespace PDFEditor
             HeaderFooterInfo.FontF3.Size = TxtF3.Font.Size;
             HeaderFooterInfo.FontF3.Color = TxtF3.ForeColor;
 
-            // The margin boxes must hold integers at this point, or int.Parse throws.
-            HeaderFooterInfo.MarginLeft = int.Parse(NUDLeft.Text);
-            HeaderFooterInfo.MarginRight = int.Parse(NUDRight.Text);
-            HeaderFooterInfo.MarginTop = int.Parse(NUDTop.Text);
-            HeaderFooterInfo.MarginBottom = int.Parse(NUDBottom.Text);
+            // An emptied margin box keeps the dialog open with a message.
+            if (!int.TryParse(NUDLeft.Text, out HeaderFooterInfo.MarginLeft) || !int.TryParse(NUDRight.Text, out HeaderFooterInfo.MarginRight) ||
+                !int.TryParse(NUDTop.Text, out HeaderFooterInfo.MarginTop) || !int.TryParse(NUDBottom.Text, out HeaderFooterInfo.MarginBottom))
+            {
+                MessageBox.Show("Please enter each margin as a number.", Application.ProductName);
+                return;
+            }
 
             // Setting DialogResult closes the modal dialog.
             DialogResult = DialogResult.OK;
@@ -447,7 +460,10 @@ namespace PDFEditor
         private void TxtPagePreview_TextChanged(object sender, EventArgs e)
         {
             // Keeps the preview page within 1..page count. Values at either end are rewritten, not
-            // drawn; the step buttons or the Leave handler draw them.
+            // drawn; the step buttons or the Leave handler draw them. An emptied box waits for the
+            // number being typed.
+            if (TxtPagePreview.Text == "")
+                return;
             if (int.Parse(TxtPagePreview.Text) >= Doc.GetPageCount())
             {
                 TxtPagePreview.Text = Doc.GetPageCount() + "";
@@ -462,33 +478,41 @@ namespace PDFEditor
 
         private void TxtPagePreview_Leave(object sender, EventArgs e)
         {
+            if (TxtPagePreview.Text == "")
+                TxtPagePreview.Text = 1 + "";
             UpdateImages();
         }
 
         private void BtnNUDPPUp_Click(object sender, EventArgs e)
         {
-            // At the last page the value is only re-clamped. Otherwise it steps and redraws.
-            if (int.Parse(TxtPagePreview.Text) >= Doc.GetPageCount())
+            // At the last page the value is only re-clamped. Otherwise it steps and redraws. An
+            // emptied box counts as 0.
+            int page;
+            int.TryParse(TxtPagePreview.Text, out page);
+            if (page >= Doc.GetPageCount())
             {
                 TxtPagePreview.Text = Doc.GetPageCount() + "";
             }
             else
             {
-                TxtPagePreview.Text = (int.Parse(TxtPagePreview.Text) + 1) + "";
+                TxtPagePreview.Text = (page + 1) + "";
                 UpdateImages();
             }
         }//end of BtnNUDPPUp_Click
 
         private void BtnNUDPPDown_Click(object sender, EventArgs e)
         {
-            // At page 1 the value is only re-clamped. Otherwise it steps and redraws.
-            if (int.Parse(TxtPagePreview.Text) <= 1)
+            // At page 1 the value is only re-clamped. Otherwise it steps and redraws. An emptied
+            // box counts as 0.
+            int page;
+            int.TryParse(TxtPagePreview.Text, out page);
+            if (page <= 1)
             {
                 TxtPagePreview.Text = 1 + "";
             }
             else
             {
-                TxtPagePreview.Text = (int.Parse(TxtPagePreview.Text) - 1) + "";
+                TxtPagePreview.Text = (page - 1) + "";
                 UpdateImages();
             }
         }//end of BtnNUDPPDown_Click()
@@ -509,54 +533,71 @@ namespace PDFEditor
 
         #region NumericUpDowns
         /// <summary>
-        /// Up has no upper bound. Down stops at 0, so the buttons never make a margin negative.
+        /// Up has no upper bound. Down stops at 0, so the buttons never make a margin negative. An
+        /// emptied box counts as 0.
         /// </summary>
         private void NUDLeftUp_Click(object sender, EventArgs e)
         {
-            NUDLeft.Text = (int.Parse(NUDLeft.Text) + 1) + "";
+            int margin;
+            int.TryParse(NUDLeft.Text, out margin);
+            NUDLeft.Text = (margin + 1) + "";
         }
 
         private void NUDLeftDown_Click(object sender, EventArgs e)
         {
-            if (int.Parse(NUDLeft.Text) <= 0)
+            int margin;
+            int.TryParse(NUDLeft.Text, out margin);
+            if (margin <= 0)
                 return;
-            NUDLeft.Text = (int.Parse(NUDLeft.Text) - 1) + "";
+            NUDLeft.Text = (margin - 1) + "";
         }
 
         private void NUDRightUp_Click(object sender, EventArgs e)
         {
-            NUDRight.Text = (int.Parse(NUDRight.Text) + 1) + "";
+            int margin;
+            int.TryParse(NUDRight.Text, out margin);
+            NUDRight.Text = (margin + 1) + "";
         }
 
         private void NUDRightDown_Click(object sender, EventArgs e)
         {
-            if (int.Parse(NUDRight.Text) <= 0)
+            int margin;
+            int.TryParse(NUDRight.Text, out margin);
+            if (margin <= 0)
                 return;
-            NUDRight.Text = (int.Parse(NUDRight.Text) - 1) + "";
+            NUDRight.Text = (margin - 1) + "";
         }
 
         private void NUDTopUp_Click(object sender, EventArgs e)
         {
-            NUDTop.Text = (int.Parse(NUDTop.Text) + 1) + "";
+            int margin;
+            int.TryParse(NUDTop.Text, out margin);
+            NUDTop.Text = (margin + 1) + "";
         }
 
         private void NUDTopDown_Click(object sender, EventArgs e)
         {
-            if (int.Parse(NUDTop.Text) <= 0)
+            int margin;
+            int.TryParse(NUDTop.Text, out margin);
+            if (margin <= 0)
                 return;
-            NUDTop.Text = (int.Parse(NUDTop.Text) - 1) + "";
+            NUDTop.Text = (margin - 1) + "";
         }
 
         private void NUDBottomUp_Click(object sender, EventArgs e)
         {
-            NUDBottom.Text = (int.Parse(NUDBottom.Text) + 1) + "";
+            int margin;
+            int.TryParse(NUDBottom.Text, out margin);
+            NUDBottom.Text = (margin + 1) + "";
         }
 
         private void NUDBottomDown_Click(object sender, EventArgs e)
         {
-            if (int.Parse(NUDBottom.Text) <= 0)
+            int margin;
+            int.TryParse(NUDBottom.Text, out margin);
+            if (margin <= 0)
                 return;
-            NUDBottom.Text = (int.Parse(NUDBottom.Text) - 1) + "";
+            NUDBottom.Text = (margin - 1) + "";
         }
         #endregion
 

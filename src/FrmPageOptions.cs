@@ -356,7 +356,11 @@ namespace PDFEditor {
 		}
 
 		private void BtnOK_Click(object sender, System.EventArgs e) {
-			StartPageNumber = int.Parse(TxtStartPageNumber.Text);
+			// An emptied start number keeps the dialog open with a message.
+			if(!int.TryParse(TxtStartPageNumber.Text, out StartPageNumber)) {
+				MessageBox.Show("Please enter the number of the first page.", System.Windows.Forms.Application.ProductName);
+				return;
+			}
 			// Both flags are reset before the subset is read, so a reused dialog does not keep an
 			// earlier choice. Indexes 1 and 2 must stay in the same order as the CmbSubset items.
 			EvenOnly = false;
@@ -413,17 +417,22 @@ namespace PDFEditor {
 			}
 		}
 		private void NUDUp_Click(object sender, System.EventArgs e) {
-			TxtStartPageNumber.Text = (int.Parse(TxtStartPageNumber.Text) + 1) + "";
+			int number;
+			int.TryParse(TxtStartPageNumber.Text, out number);
+			TxtStartPageNumber.Text = (number + 1) + "";
 		}
 
 		/// <summary>
-		/// Stops at 1, so the start number never drops below 1. NUDUp_Click has no upper limit.
+		/// Stops at 1, so the start number never drops below 1. NUDUp_Click has no upper limit. An
+		/// emptied box counts as 0 in both.
 		/// </summary>
 		private void NUDDown_Click(object sender, System.EventArgs e) {
-			if(int.Parse(TxtStartPageNumber.Text) <=1 ) {
+			int number;
+			int.TryParse(TxtStartPageNumber.Text, out number);
+			if(number <=1 ) {
 				return;
 			}
-			TxtStartPageNumber.Text = (int.Parse(TxtStartPageNumber.Text) - 1) + "";
+			TxtStartPageNumber.Text = (number - 1) + "";
 		}
 
 		/// <summary>

@@ -163,15 +163,31 @@ namespace PDFEditor.Tests
                     {
                         Ui.Get<RadioButton>(p, "RBtnPageRange").Checked = true;
                         Ui.Get<TextBox>(p, "TxtPageRange").Text = "2-3";
+                        // An emptied start number is asked for again; the up button counts it as 0.
+                        Ui.Get<TextBox>(p, "TxtStartPageNumber").Text = "";
+                        Ui.ClickAndCloseMessage(p, "BtnOK");
+                        Assert.True(p.Visible && Ui.Message.Contains("first page"));
+                        Ui.Call(p, "NUDUp_Click", null, EventArgs.Empty);
                         Ui.Click(p, "BtnOK");
                     });
                     Ui.Call(f, "LnkPageOptions_LinkClicked", null, null);
+                    // The preview box may be emptied to type a page; it goes back to 1 on the up button.
+                    Ui.Get<TextBox>(f, "TxtPagePreview").Text = "";
+                    Ui.Call(f, "BtnNUDPPUp_Click", null, EventArgs.Empty);
+                    Assert.Equal("1", Ui.Get<TextBox>(f, "TxtPagePreview").Text);
+                    // The dialog's own typed range wins over the Page Options one.
+                    Ui.Get<RadioButton>(f, "RBtnPageRange").Checked = true;
+                    Ui.Get<TextBox>(f, "TxtPageRange").Text = "3";
+                    Ui.Get<TextBox>(f, "NUDTop").Text = "";
+                    Ui.ClickAndCloseMessage(f, "BtnOK");
+                    Assert.True(f.Visible && Ui.Message.Contains("margin"));
+                    Ui.Call(f, "NUDTopUp_Click", null, EventArgs.Empty);
                     Ui.Click(f, "BtnOK");
                 });
                 Ui.Execute(m, 4005);
                 string today = DateTime.Now.ToString("yyyy-MM-dd");
                 Assert.DoesNotContain(Words(child.GetPDFDoc().GetPage(1)), w => w.GetString() == today);
-                Assert.Contains(Words(child.GetPDFDoc().GetPage(2)), w => w.GetString() == today);
+                Assert.DoesNotContain(Words(child.GetPDFDoc().GetPage(2)), w => w.GetString() == today);
                 Assert.Contains(Words(child.GetPDFDoc().GetPage(3)), w => w.GetString() == today);
             });
         }
