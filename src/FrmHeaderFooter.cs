@@ -112,12 +112,17 @@ namespace PDFEditor
             // page at its natural size.
             drw.SetDPI(72);
             Bitmap bmp = drw.GetBitmap(itr.Current());
+            drw.Dispose();
 
-            // Both panels share one bitmap. Each Paint handler crops its own strip from it.
+            // Both panels share one bitmap. Each Paint handler crops its own strip from it. The
+            // previous page's bitmap is released once neither panel shows it.
+            Image old = PnlHeaderImg.BackgroundImage;
             PnlHeaderImg.BackgroundImage = null;
             PnlFooterImg.BackgroundImage = null;
             PnlHeaderImg.BackgroundImage = bmp;
             PnlFooterImg.BackgroundImage = bmp;
+            if (old != null)
+                old.Dispose();
             // Both handlers ignore their arguments and draw through CreateGraphics, so passing
             // nulls is allowed.
             PnlHeaderImg_Paint(null, null);
@@ -352,8 +357,8 @@ namespace PDFEditor
             // so their argument order makes no difference.
             Rectangle rDest = new Rectangle(0, 0, PnlHeaderImg.Width, PnlHeaderImg.Height);
             Rectangle rSrc = new Rectangle(0, 0, PnlHeaderImg.Width, PnlHeaderImg.Height);
-            Graphics g = PnlHeaderImg.CreateGraphics();
-            g.DrawImage(bmp, rSrc, rDest, GraphicsUnit.Pixel);
+            using (Graphics g = PnlHeaderImg.CreateGraphics())
+                g.DrawImage(bmp, rSrc, rDest, GraphicsUnit.Pixel);
         }
 
         private void PnlFooterImg_Paint(object sender, PaintEventArgs e)
@@ -364,8 +369,8 @@ namespace PDFEditor
             // 792-pixel bitmap, and with a 115-pixel panel the strip starts at row 677.
             Rectangle rSrc = new Rectangle(0, bmp.Height - PnlFooterImg.Height, PnlFooterImg.Width, PnlFooterImg.Height);
             Rectangle rDest = new Rectangle(0, 0, PnlFooterImg.Width, PnlFooterImg.Height);
-            Graphics g = PnlFooterImg.CreateGraphics();
-            g.DrawImage(bmp, rDest, rSrc, GraphicsUnit.Pixel);
+            using (Graphics g = PnlFooterImg.CreateGraphics())
+                g.DrawImage(bmp, rDest, rSrc, GraphicsUnit.Pixel);
         }
 
         private void Txt_TextChanged(object sender, EventArgs e)
@@ -604,11 +609,13 @@ namespace PDFEditor
         private void LnkDateTimeOptions_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             // Formats change only on OK. Text already inserted keeps its earlier format.
-            FrmDateTimeOptions frm = new FrmDateTimeOptions();
-            if (frm.ShowDialog() == DialogResult.OK)
+            using (FrmDateTimeOptions frm = new FrmDateTimeOptions())
             {
-                DateFormat = frm.DateFormat;
-                TimeFormat = frm.TimeFormat;
+                if (frm.ShowDialog() == DialogResult.OK)
+                {
+                    DateFormat = frm.DateFormat;
+                    TimeFormat = frm.TimeFormat;
+                }
             }
         }
 

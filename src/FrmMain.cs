@@ -1164,8 +1164,8 @@ namespace PDFEditor
 
         /// <summary>
         /// Appends every page of each source, in array order, to a new document. Each source is
-        /// closed once its pages are pushed. The result is saved under a random 10-character name
-        /// in the local folder, and that path is returned.
+        /// closed once its pages are pushed, and the new document once saved. The result is saved
+        /// under a random 10-character name in the local folder, and that path is returned.
         /// </summary>
         public string CombinePDFFiles(string[] allFilePaths)
         {
@@ -1189,6 +1189,7 @@ namespace PDFEditor
             string tempPath = FrmMain.GetLocalPath() + PrintingManager.GetRandomString(10) + ".pdf";
             // e_remove_unused leaves objects no longer referenced out of the saved file.
             combinePDFDoc.Save(tempPath, SDFDoc.SaveOptions.e_remove_unused);
+            combinePDFDoc.Close();
             return tempPath;
         }
 
@@ -1630,7 +1631,7 @@ namespace PDFEditor
             // Create the Convert tab
             //---------------------------------------------------------
             TabConvert = _RibbonBar.InsertTab(1, "Convert");
-            TabView.Id = 2000;
+            TabConvert.Id = 2000;
 
             //---------------------------------------------------------
             // Create the File group
@@ -2022,7 +2023,7 @@ namespace PDFEditor
             // Create the Help tab
             //---------------------------------------------------------
             TabHelp = _RibbonBar.InsertTab(5, "Help");
-            TabHelp.Id = 4000;
+            TabHelp.Id = 6000;
 
             //---------------------------------------------------------
             // Create the Help group
@@ -2453,16 +2454,18 @@ namespace PDFEditor
             // Rounds up to a whole percent. For example, 0.755 shows as "76%".
             LblZoom.Text = Math.Ceiling(zoom * 100) + "%";
             // The two flags break the loop between slider and view. A zoom from elsewhere mutes
-            // the next slider event. A zoom started by the slider skips the write-back once and
-            // clears its flag.
+            // the slider event its own set raises. A zoom started by the slider skips the
+            // write-back once and clears its flag.
             if (!ZoomChangedThruTBar)
             {
                 MuteTBar = true;
                 // Maps zoom onto the 0..100 slider, 3.75 percentage points per step from 25%. For
                 // example, zoom 1.0 gives (100 - 25) / 3.75 = 20, 0.25 gives 0, and 4.0 gives 100,
                 // which is the slider Maximum. Setting Value here raises ValueChanged, which
-                // MuteTBar causes TBarZoom_ValueChanged to swallow.
+                // MuteTBar causes TBarZoom_ValueChanged to swallow. An unchanged value raises
+                // none, so the flag is cleared here as well.
                 TBarZoom.Value = (int)(((100 * zoom) - 25) / 3.75);
+                MuteTBar = false;
             }
             else
                 ZoomChangedThruTBar = false;
@@ -2471,8 +2474,8 @@ namespace PDFEditor
 
         private void TBarZoom_ValueChanged(object sender, decimal value)
         {
-            // MuteTBar is cleared only here, by the next ValueChanged, so exactly one slider event
-            // is ignored after each programmatic set.
+            // MuteTBar is set only while FrmPDFView_OnZoomChanged sets the value, so only that
+            // event is ignored.
             if (MuteTBar)
                 MuteTBar = false;
             else

@@ -116,7 +116,7 @@ namespace PDFEditor {
 		public const int ID_REVIEW_PREVIOUS		 = 4002;
 		public const int ID_REVIEW_NEXT		 = 4003;
 		public const int ID_REVIEW_ADD_STICKER_NOTE		 = 4004;
-		public const int ID_REVIEW_GROUP_TITLES		 = 4005;
+		public const int ID_REVIEW_GROUP_TITLES		 = 4008;
 		public const int ID_REVIEW_HEADERS_AND_FOOTERS		 = 4005;
 		public const int ID_REVIEW_GROUP_ATTACH		 = 4006;
 		public const int ID_REVIEW_ATTACHMENTS		 = 4007;
