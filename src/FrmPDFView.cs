@@ -186,6 +186,8 @@ namespace PDFEditor
 				timer_vscroll = new System.Timers.Timer();
 				// The timer fires after 100 ms. Its handler stops it, so it fires only once.
 				timer_vscroll.Interval = 100;
+				// Elapsed is raised on this form's thread, as the view it scrolls needs.
+				timer_vscroll.SynchronizingObject = this;
 				timer_vscroll.Elapsed += new System.Timers.ElapsedEventHandler(this.TimerVScroll_Elapsed);
 				timer_vscroll.Start();
 			}
@@ -210,6 +212,7 @@ namespace PDFEditor
 			System.Timers.Timer timer = (System.Timers.Timer)sender;
 			// we're done, we don't need the timer to continue raising events
 			timer.Stop();
+			timer.Dispose();
 			
 			// This resets to the top and then raises the scroll notification so that dependent UI
 			// follows.
@@ -689,12 +692,13 @@ namespace PDFEditor
 				SaveAs();
 		}
 
-		public void Save(string filename)
+		public bool Save(string filename)
 		{
-			if (_pdfdoc == null) return;
+			if (_pdfdoc == null) return false;
 
 			// The document is unlocked even when saving fails, because the exception is caught and
-			// shown.
+			// shown. The result tells whether the file was written.
+			bool saved = true;
 			_pdfdoc.Lock();			
 			try
 			{
@@ -706,8 +710,10 @@ namespace PDFEditor
 			catch (Exception e)
 			{
 				MessageBox.Show(e.ToString(), "Error during the Save");
+				saved = false;
 			}
 			_pdfdoc.Unlock();
+			return saved;
 		}
 
 		public void ApplyWatermark()
@@ -772,8 +778,8 @@ namespace PDFEditor
 			if (_pdfdoc != null && _pdfview != null && _pdfdoc.IsModified())
 			{
 				DialogResult quit = MessageBox.Show("Would you like to save the changes to the document?","PDFView",MessageBoxButtons.YesNoCancel);
-				// Yes always shows a Save dialog. Cancelling that dialog keeps the form open, and
-				// No closes without saving.
+				// Yes always shows a Save dialog. Cancelling that dialog, or a failed save, keeps
+				// the form open, and No closes without saving.
 				if (quit == DialogResult.Yes)
 				{
 					SaveFileDialog save_dlg = new SaveFileDialog();
@@ -783,7 +789,7 @@ namespace PDFEditor
 					DialogResult result = save_dlg.ShowDialog(FrmMain.skinFramework);
 					if (result==DialogResult.OK)
 					{
-						Save(save_dlg.FileName);
+						e.Cancel = !Save(save_dlg.FileName);
 					}
 					else if (result==DialogResult.Cancel)
 					{
@@ -796,8 +802,10 @@ namespace PDFEditor
 					// cancel the closing
 					e.Cancel = true;
 				}
-				base.OnClosing(e);
 			}
+			base.OnClosing(e);
+			if (e.Cancel)
+				return;
 
 			// we need to manually remove the search view
 			// when we're close the document
@@ -982,6 +990,7 @@ namespace PDFEditor
 
 				// note that the insertion starts from the upper left corner of the image
 				_pdfview.InsertImage(_pdfview.GetCurrentPage(),image,x,y-bmp.Height,new Size(bmp.Width,bmp.Height));				
+				bmp.Dispose();
 				_pdfview.Update();
 			}
 		}
@@ -1132,6 +1141,19 @@ namespace PDFEditor
 			pd.lStructSize = Marshal.SizeOf(pd);
 
 			bool d = FrmPDFView.PrintDlg(pd);
+			// The dialog returns the chosen printer and paper in global memory: they go to the
+			// print document, and the memory is freed.
+			if (pd.hDevMode != IntPtr.Zero)
+			{
+				if (d)
+				{
+					_print_doc.PrinterSettings.SetHdevmode(pd.hDevMode);
+					_print_doc.PrinterSettings.SetHdevnames(pd.hDevNames);
+					_print_doc.DefaultPageSettings.SetHdevmode(pd.hDevMode);
+				}
+				GlobalFree(pd.hDevMode);
+				GlobalFree(pd.hDevNames);
+			}
 		}
 		public void Print()
 		{
@@ -1145,12 +1167,18 @@ namespace PDFEditor
 				if(print_dialog.ShowDialog(FrmMain.skinFramework)==DialogResult.OK)
 				{
 					// Both the BeginPrint and PrintPage handlers use _pdfdraw. It must exist
-					// before Print() is called and is released only after Print() returns.
+					// before Print() is called and is released once Print() returns or throws.
 					_pdfdraw = new pdftron.PDF.PDFDraw();
 					_pdfdraw.SetPrintMode(true); // set the antialiasing to something more useful for printing
-					_print_doc.Print();
-					_pdfdraw.Dispose();
-					_pdfdraw = null;
+					try
+					{
+						_print_doc.Print();
+					}
+					finally
+					{
+						_pdfdraw.Dispose();
+						_pdfdraw = null;
+					}
 				}
 			}
 			catch (System.Exception ex)
@@ -1171,8 +1199,10 @@ namespace PDFEditor
 			}
 			else 
 			{
-				// Create a PageIterator object so that we can iterate over all pages in the document.
-				print_page_itr = pdf_doc.GetPageIterator();
+				// Create a PageIterator object so that we can iterate over all pages in the document,
+				// or from the first page of the range chosen in the print dialog.
+				System.Drawing.Printing.PrinterSettings settings = _print_doc.PrinterSettings;
+				print_page_itr = pdf_doc.GetPageIterator(settings.PrintRange == System.Drawing.Printing.PrintRange.SomePages ? settings.FromPage : 1);
 
 				_pdfdraw.SetRasterizerType(pdftron.PDF.PDFRasterizer.Type.e_GDIPlus);
 			}
@@ -1230,9 +1260,10 @@ namespace PDFEditor
 					// tell the PrintDocument whether or not to print another page
 					// and thus repeat the PrintPage event.
 					print_page_itr.Next();
-					// HasMorePages is read after Next(), so the last page ends the job. A document
-					// with no pages prints nothing.
-					ev.HasMorePages = print_page_itr.HasNext();
+					// HasMorePages is read after Next(), so the last page, or the last page of the
+					// chosen range, ends the job. A document with no pages prints nothing.
+					System.Drawing.Printing.PrinterSettings settings = _print_doc.PrinterSettings;
+					ev.HasMorePages = print_page_itr.HasNext() && (settings.PrintRange != System.Drawing.Printing.PrintRange.SomePages || print_page_itr.Current().GetIndex() <= settings.ToPage);
 				}
 				else ev.HasMorePages = false;
 			}
@@ -1246,9 +1277,10 @@ namespace PDFEditor
 		#region Native Code Pinvoke
 		/// <summary>
 		/// The field order and types must match the native PRINTDLG layout. Reordering or retyping
-		/// them changes what comdlg32 reads.
+		/// them changes what comdlg32 reads. The fields keep their natural alignment, as comdlg32
+		/// lays the structure out in a 64-bit process.
 		/// </summary>
-		[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Auto, Pack = 1), ComVisible(false)]
+		[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Auto), ComVisible(false)]
 		public class PRINTDLG 
 		{
 			/// DWORD->unsigned int
@@ -1311,6 +1343,9 @@ namespace PDFEditor
 		[DllImport("comdlg32.dll", EntryPoint = "PrintDlg", CharSet = CharSet.Auto)]
 
 		static extern bool PrintDlg([In(), Out()]FrmPDFView.PRINTDLG lppd);
+
+		[DllImport("kernel32.dll")]
+		static extern IntPtr GlobalFree(IntPtr hMem);
 
 
 	}

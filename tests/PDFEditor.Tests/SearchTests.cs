@@ -55,6 +55,21 @@ namespace PDFEditor.Tests
                 Assert.Equal(2, view.GetCurrentPage());
                 Assert.Equal("needle", Selected(view));
 
+                // A changed document stays open with its hits when its close is cancelled or
+                // its save fails.
+                Action<string> answer = text => Ui.WhenShown<Form>(box => box.Controls.OfType<Button>().First(b => b.Text.Replace("&", "") == text).PerformClick(),
+                    box => box.GetType().Name.Contains("MessageBox"));
+                view.GetPDFDoc().GetPage(1).SetRotation(pdftron.PDF.Page.Rotate.e_90);
+                answer("Cancel");
+                view.Close();
+                Assert.Equal(2, list.Items.Count);
+                answer("Yes");
+                Ui.PickFile("/proc/unwritable.pdf");
+                using (Ui.WhenShown<Form>(box => box.Close(), box => box.Text == "Error during the Save"))
+                    view.Close();
+                Assert.True(view.Visible && list.Items.Count == 2);
+
+                answer("No");
                 view.Close();
                 Assert.Empty(list.Items);
             });

@@ -209,6 +209,20 @@ namespace PDFEditor.Tests
                     }
                 }
                 Assert.Equal(new[] { true, true, false }, more);
+
+                // A range chosen in the print dialog prints only its pages.
+                PrinterSettings settings = Ui.Get<PrintDocument>(child, "_print_doc").PrinterSettings;
+                settings.PrintRange = PrintRange.SomePages;
+                settings.FromPage = settings.ToPage = 2;
+                Invoke(child, "OnBeginPDFPrint", null, new PrintEventArgs());
+                using (Bitmap sheet = new Bitmap(850, 1100))
+                using (Graphics g = Graphics.FromImage(sheet))
+                {
+                    PrintPageEventArgs e = new PrintPageEventArgs(g, new Rectangle(50, 50, 750, 1000), new Rectangle(0, 0, 850, 1100), null);
+                    Invoke(child, "OnPrintPDFPage", null, e);
+                    Assert.False(e.HasMorePages);
+                    Assert.Equal(0, Count(sheet, new RectangleF(0, 0, 850, 1100), c => c.R > 200 && c.G < 60));
+                }
             });
         }
 
