@@ -111,6 +111,7 @@ namespace PDFEditor
 							}
 							m_cur++;
 						}
+						reader.End();
 						info.LineRect.x1 = minX;
 						info.LineRect.x2 = maxX;
 						info.LineRect.y1 = minY;
@@ -212,6 +213,7 @@ namespace PDFEditor
 							}
 							m_cur++;
 						}
+						reader.End();
 						info.LineRect.x1 = minX;
 						info.LineRect.x2 = maxX;
 						info.LineRect.y1 = minY;
@@ -292,6 +294,7 @@ namespace PDFEditor
 					}
 					m_cur++;
 				}
+				reader.End();
 				int tempIndex = 0;
 				info.ElementNumbers = new int[elemNums.Count];
 				foreach(int num in elemNums)

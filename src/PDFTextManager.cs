@@ -79,12 +79,14 @@ namespace PDFEditor
 				{
 					Rect r = new Rect();
 					element.GetBBox(r);
-					if(Math.Abs(r.x1-x) <= error && element.GetTextString() == text)
+					if(Math.Abs(r.x1-x) <= error && y >= r.y1 && y <= r.y2 && element.GetTextString() == text)
 					{						
+						reader.End();
 						return r;
 					}
 				}
 			}
+			reader.End();
 			return null;
 		}		
 
@@ -99,7 +101,7 @@ namespace PDFEditor
 					case 8217:modstr = '\'';break;
 					case 8220:modstr = '\"';break;
 					case 8221:modstr = '\"';break;					
-					case 146:modstr = ',';break;
+					case 146:modstr = '\'';break;
 					case 147:modstr = '\"';break;
 					case 148:modstr = '\"';break;
 					case 149:modstr = '-';break;
@@ -138,7 +140,7 @@ namespace PDFEditor
 			foreach(PDFTextInfo info in textInfo)
 			{
 				InsertElementAt(doc, page, x, y, info);
-				// Finds the run just written by its left edge and exact text, so the next run
+				// Finds the run just written by its left edge, line and exact text, so the next run
 				// starts at its right edge. It must come after InsertElementAt, which has already
 				// passed info.Text through ReplaceStrangeCharacters, so the text still matches.
 				Rect rct = GetElementRect(page,x, y, info.Text);
