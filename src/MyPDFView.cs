@@ -342,7 +342,6 @@ namespace PDFEditor
 						firstMatchPageNumber = pageNumber;
 					}
 				}
-				firstMatchPageNumber = pageNumber;
 			}
 		}
 

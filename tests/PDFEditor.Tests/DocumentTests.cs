@@ -189,6 +189,11 @@ namespace PDFEditor.Tests
                 add.Invoke(view, new object[] { 1, 100.0, 500.0, "kept note", new DateTime(2024, 5, 6, 7, 8, 9) });
                 typeof(MyPDFView).GetField("SelectedStickyNote", Private).SetValue(view, gone);
                 view.OnPopupStickyNote_Delete(null, null);
+                // Previous from a note on page 3 goes past the note-less page 2 to page 1.
+                typeof(MyPDFView).GetField("SelectedStickyNote", Private).SetValue(view, add.Invoke(view, new object[] { 3, 100.0, 500.0, "last note", DateTime.Now }));
+                view.GotoPreviousStickyNote();
+                Assert.Equal(1, view.GetCurrentPage());
+                view.MdiChildDeactivated();
 
                 PDFDoc saved = SaveAndReopen(child);
                 Annot note = saved.GetPage(1).GetAnnot(0);
