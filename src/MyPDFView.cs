@@ -1168,7 +1168,8 @@ namespace PDFEditor
 					{
 						IsDraggingSticker = false;
 						double dist = Math.Sqrt(Math.Pow(e.X - DraggingStickerStart.X, 2) + Math.Pow(e.Y - DraggingStickerStart.Y, 2));
-						if ( dist >= 2 )
+						// A drop off the pages counts as a click, so the note stays where it was.
+						if ( dist >= 2 && this.GetPageNumberFromScreenPt(e.X, e.Y) != -1 )
 						{
 							// The note is taken from the page under the drag start point and
 							// recreated at the drop point with the same contents and date.

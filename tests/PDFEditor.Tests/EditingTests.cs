@@ -140,6 +140,10 @@ namespace PDFEditor.Tests
                 FrmEditSticker note = Application.OpenForms.OfType<FrmEditSticker>().Single(f => f.Visible);
                 Ui.Get<TextBox>(note, "TxtContents").Text = "Call Bob";
                 note.Close();
+                // Dropped off the pages, the dragged note stays where it was and pan mode is back.
+                Mouse(view, "OnMouseDown", 1, 305, 295);
+                Mouse(view, "OnMouseUp", 1, -2000, 295);
+                Assert.Equal(MyPDFView.CustomToolMode.e_pan, view._tool_mode);
                 child.Save();
                 Annot annot = new PDFDoc(path).GetPage(1).GetAnnot(0);
                 Assert.Equal("Call Bob", annot.GetTextContents());
