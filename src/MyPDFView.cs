@@ -734,6 +734,8 @@ namespace PDFEditor
 						// border.
 						textInsertRTB.Height = (int)(posY1 - posY2) + 5;
 						textInsertRTB.Location = new Point((int)posX1, (int)posY2);
+						// The page from before the muting, which a cancelled edit puts back.
+						textInsertRTB.Tag = page;
 						this.Controls.Add(textInsertRTB);
 					
 						object[] arg = PDFTextManager.Me.SetRtbTextFromPDF(textInsertRTB.Rtb, lineInfo.AllWords);
@@ -904,6 +906,12 @@ namespace PDFEditor
 						
 					ConvScreenPtToPagePt(ref x,  ref y, GetCurrentPage());	
 					PDFTextManager.Me.InsertText(doc, page, x, y, textInsertRTB.Rtb);
+				}else if ( textInsertRTB.Tag != null )
+				{
+					PDFDoc doc = GetDoc();
+					int pageNumber = GetCurrentPage();
+					doc.PageRemove(doc.GetPageIterator(pageNumber));
+					doc.PageInsert(doc.GetPageIterator(pageNumber), (pdftron.PDF.Page)textInsertRTB.Tag);
 				}
 				this.Controls.Remove(textInsertRTB);
 				textInsertRTB.Dispose();

@@ -56,6 +56,9 @@ namespace PDFEditor.Tests
                 Rect line = FirstLine(child.GetPDFDoc().GetPage(1));
                 Ui.Execute(m, 3005);
                 Mouse(view, "OnMouseDown", 1, line.x1 + 5, (line.y1 + line.y2) / 2);
+                Key(Box(view).Rtb, Keys.Escape);
+                Assert.Equal("Page one first line alpha", Lines(child.GetPDFDoc().GetPage(1))[0].Trim());
+                Mouse(view, "OnMouseDown", 1, line.x1 + 5, (line.y1 + line.y2) / 2);
                 RichTextBox rtb = Box(view).Rtb;
                 Assert.StartsWith("Page one", rtb.Text);
                 rtb.Select(5, 3);
