@@ -135,7 +135,9 @@ namespace PDFEditor
 					startINdex = textInsertRTB.Rtb.SelectionStart;
 					selLength = textInsertRTB.Rtb.SelectionLength;
 				}
-				textInsertRTB.Rtb.SelectionFont = new Font(fontName, textInsertRTB.Rtb.SelectionFont.Size, textInsertRTB.Rtb.SelectionFont.Style);
+				// A selection of several fonts has no SelectionFont; the box's own font stands in.
+				Font selFont = textInsertRTB.Rtb.SelectionFont ?? textInsertRTB.Rtb.Font;
+				textInsertRTB.Rtb.SelectionFont = new Font(fontName, selFont.Size, selFont.Style);
 				textInsertRTB.UpdateHeight();
 				textInsertRTB.Rtb.Select(startINdex, selLength);
 				textInsertRTB.Rtb.SelectionFont = new Font(fontName, textInsertRTB.Rtb.SelectionFont.Size, textInsertRTB.Rtb.SelectionFont.Style);
@@ -161,7 +163,9 @@ namespace PDFEditor
 					startINdex = textInsertRTB.Rtb.SelectionStart;
 					selLength = textInsertRTB.Rtb.SelectionLength;
 				}
-				textInsertRTB.Rtb.SelectionFont = new Font(textInsertRTB.Rtb.SelectionFont.FontFamily, fontSize, textInsertRTB.Rtb.SelectionFont.Style);
+				// A selection of several fonts has no SelectionFont; the box's own font stands in.
+				Font selFont = textInsertRTB.Rtb.SelectionFont ?? textInsertRTB.Rtb.Font;
+				textInsertRTB.Rtb.SelectionFont = new Font(selFont.FontFamily, fontSize, selFont.Style);
 				textInsertRTB.UpdateHeight();
 				// Only the temporary space is removed; with a real selection the text is kept.
 				if ( selLength == 0 )
@@ -220,7 +224,9 @@ namespace PDFEditor
 				if ( TextBold )
 					fs = FontStyle.Bold;
 
-				textInsertRTB.Rtb.SelectionFont = new Font(textInsertRTB.Rtb.SelectionFont.FontFamily, textInsertRTB.Rtb.SelectionFont.Size, fs);
+				// A selection of several fonts has no SelectionFont; the box's own font stands in.
+				Font selFont = textInsertRTB.Rtb.SelectionFont ?? textInsertRTB.Rtb.Font;
+				textInsertRTB.Rtb.SelectionFont = new Font(selFont.FontFamily, selFont.Size, fs);
 				textInsertRTB.UpdateHeight();
 				textInsertRTB.Rtb.Select(startINdex, selLength);
 				textInsertRTB.Rtb.SelectionFont = new Font(textInsertRTB.Rtb.SelectionFont.FontFamily, textInsertRTB.Rtb.SelectionFont.Size, fs);

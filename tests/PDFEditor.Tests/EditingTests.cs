@@ -36,6 +36,12 @@ namespace PDFEditor.Tests
                 Key(Box(view).Rtb, Keys.Enter);
                 Mouse(view, "OnMouseDown", 1, 100, 300);
                 Box(view).Rtb.SelectedText = "Dropped";
+                Box(view).Rtb.Select(0, 2);
+                Ui.Execute(m, 3023);
+                // "ro" is a selection of two fonts.
+                Box(view).Rtb.Select(1, 2);
+                Ui.Execute(m, 3023);
+                Assert.Equal(20, Box(view).Rtb.SelectionFont.Size);
                 Key(Box(view).Rtb, Keys.Escape);
                 Assert.Null(Box(view));
                 TextExtractor.Word word = Words(child.GetPDFDoc().GetPage(1)).Single(w => w.GetString() == "Inserted");
