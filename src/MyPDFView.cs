@@ -1448,9 +1448,9 @@ namespace PDFEditor
 			return extracted_file;
 		}
 
-		private void SetClipboard( string text )
+		private bool SetClipboard( string text )
 		{
-			// Clipboard failures are ignored; the caller gets no signal.
+			// A clipboard failure gives false, so that Cut keeps what it could not copy.
 			try
 			{  
 				int i = 0 ; 
@@ -1462,10 +1462,12 @@ namespace PDFEditor
 			}   
 			catch( Exception )  
 			{ 
+				return false;
 			}
+			return true;
 		}
 
-		private void SetClipboardImage( Image image )
+		private bool SetClipboardImage( Image image )
 		{
 			try
 			{  
@@ -1478,7 +1480,9 @@ namespace PDFEditor
 			}   
 			catch( Exception )  
 			{ 
+				return false;
 			}
+			return true;
 		}
 
 
@@ -1509,8 +1513,8 @@ namespace PDFEditor
 				if ( textMoveDragablePanel != null )
 				{
 					PDFLineInfo lineInfo = (PDFLineInfo)textMoveDragablePanel.Tag;
-					SetClipboard(lineInfo.LineText);
-					CommitTextMove(true, true);
+					if ( SetClipboard(lineInfo.LineText) )
+						CommitTextMove(true, true);
 				}
 			}else if ( _tool_mode == CustomToolMode.e_imageMoveResize )
 			{
@@ -1520,7 +1524,8 @@ namespace PDFEditor
 					// resize is included.
 					Bitmap b = ((pdftron.PDF.Image)imageDragablePanel.Tag).GetBitmap();
 					b = ResizeBitmap(b, this.imageDragablePanel.Width, this.imageDragablePanel.Height);
-					SetClipboardImage(b);
+					if ( !SetClipboardImage(b) )
+						return;
 					this.Controls.Remove(imageDragablePanel);
 					imageDragablePanel.Dispose();
 					imageDragablePanel = null;
