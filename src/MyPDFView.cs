@@ -431,6 +431,7 @@ namespace PDFEditor
 							// The icon is 32 by 32 pixels at the note's rect corner, whatever the
 							// zoom. Selected notes use the highlighted bitmap.
 							graphics.DrawImage(bmp, (float)x, (float)y, 32, 32);
+							bmp.Dispose();
 							break;
 					}
 				}
